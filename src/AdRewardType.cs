@@ -1,0 +1,9 @@
+/*
+ * Ad reward types; Nuts is the only one.
+ */
+using UnityEngine;
+
+public enum AdRewardType
+{
+    Nuts,
+}

@@ -1,0 +1,10 @@
+/*
+ * Leaderboard choices: distance or nuts.
+ */
+using UnityEngine;
+
+public enum LeaderboardType
+{
+    Distance,
+    Nuts,
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Uses MainMenuState's show, hide and sub-state loading without changes.
+/// </summary>
+public class MainMenuDefaultState : MainMenuState {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using ObleDor.Core.Data;
+
+public class MainMenuGameState : GameState
+{
+
+}

@@ -1,0 +1,10 @@
+/*
+ * Main menu modes: default, or the mode shown after a game ends.
+ */
+using UnityEngine;
+
+public enum MainMenuStateType
+{
+    Default,
+    EndGame,
+}
