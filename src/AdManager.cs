@@ -56,15 +56,10 @@ public class AdManager : MonoBehaviour
     {
         switch (rewardType)
         {
-            case AdRewardType.Nut:
+            case AdRewardType.Nuts:
                 gameManager.PlayerData.AddNutsFromAd(amount);
                 gameManager.SaveData();
                 break;
         }
     }
-}
-
-public enum AdRewardType
-{
-    Nut,
 }

@@ -1,0 +1,4 @@
+// ObjectiveManager imports this namespace; nothing in it is used.
+namespace ObleDor.Core.Generic.DataStructures
+{
+}

@@ -1,0 +1,9 @@
+namespace ObleDor.Math
+{
+	public enum EaseType
+	{
+		Linear,
+		QuadIn,
+		QuadOut,
+	}
+}
