@@ -1,0 +1,94 @@
+// The start: plays Unity's part for the game on the stand-in engine. It builds the scenes, steps the
+// frames and passes the player's input in, read as commands from standard input, one a line.
+using System;
+using System.Globalization;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public const float FrameTime = 1f / 30f;
+
+    public static void Main()
+    {
+        Scenes.Add();
+        SceneManager.LoadSceneAsync(GameValidator.BootScene, LoadSceneMode.Additive);
+        Host.Step(FrameTime);
+        string line;
+        while (!Application.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            if (line.Trim().Length > 0 && !Run(line.Trim()))
+            {
+                break;
+            }
+        }
+    }
+
+    // runs one command; false when the program should end
+    public static bool Run(string line)
+    {
+        Console.WriteLine("> " + line);
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string name = words.Length > 1 ? words[1] : "";
+        switch (words[0])
+        {
+            case "wait":
+                Wait(float.Parse(name, CultureInfo.InvariantCulture));
+                return true;
+            case "click":
+                Button button = Find<Button>(name);
+                if (button != null)
+                {
+                    button.OnPointerClick(new PointerEventData(EventSystem.current));
+                }
+                break;
+            case "key":
+                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), name, true));
+                break;
+            case "axis":
+                Input.SetAxis(name, float.Parse(words[2], CultureInfo.InvariantCulture));
+                break;
+            case "slider":
+                Slider slider = Find<Slider>(name);
+                if (slider != null)
+                {
+                    slider.value = float.Parse(words[2], CultureInfo.InvariantCulture);
+                }
+                break;
+            case "show":
+                TextMeshProUGUI text = Find<TextMeshProUGUI>(name);
+                Console.WriteLine(name + ": " + (text != null ? text.text : "(not on screen)"));
+                return true;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine("unknown command: " + words[0]);
+                return true;
+        }
+        Host.Step(FrameTime);
+        return !Application.QuitRequested;
+    }
+
+    public static void Wait(float seconds)
+    {
+        for (float t = 0f; t < seconds && !Application.QuitRequested; t += FrameTime)
+        {
+            Host.Step(FrameTime);
+        }
+    }
+
+    // the object of that name that is on screen now
+    static T Find<T>(string name) where T : Behaviour
+    {
+        T found = UnityEngine.Object.FindObjectsOfType<T>().LastOrDefault(c => c.isActiveAndEnabled && string.Equals(c.name, name, StringComparison.OrdinalIgnoreCase));
+        if (found == null)
+        {
+            Console.WriteLine("no " + typeof(T).Name + " named " + name + " on screen");
+        }
+        return found;
+    }
+}
