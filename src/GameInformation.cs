@@ -6,13 +6,13 @@ using ObleDor.Core.Data;
 
 public class GameInformation : Library<GameInformation>
 {
-	public enum ReleaseState
-	{
-		Alpha,
-		Beta,
-		Release,
-	}
+    public enum ReleaseState
+    {
+        Alpha,
+        Beta,
+        Release,
+    }
 
-	public string version;
-	public ReleaseState state;
+    public string version;
+    public ReleaseState state;
 }

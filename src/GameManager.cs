@@ -412,7 +412,8 @@ public class GameManager : Singleton<GameManager>
     void OnLoadPlayerData(bool success, string jsonData)
     {
         // Overwrites existing json data and if there are corrupted values there it will remove them.
-        if (success)
+        // A saved game that was never written loads as empty data: that is a new player too.
+        if (success && !string.IsNullOrEmpty(jsonData))
         {
             JsonUtility.FromJsonOverwrite(jsonData, playerData);
 

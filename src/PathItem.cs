@@ -6,18 +6,18 @@ using UnityEngine;
 
 public class PathItem : MonoBehaviour
 {
-	[SerializeField]
-	private float radius = 1f;
+    [SerializeField]
+    private float radius = 1f;
 
-	public float Radius { get { return radius; } }
-	public Vector3 Position { get { return transform.position; } }
+    public float Radius { get { return radius; } }
+    public Vector3 Position { get { return transform.position; } }
 
-	public Vector2 Position2d
-	{
-		get
-		{
-			Vector3 position = transform.position;
-			return new Vector2(position.x, position.z);
-		}
-	}
+    public Vector2 Position2d
+    {
+        get
+        {
+            Vector3 position = transform.position;
+            return new Vector2(position.x, position.z);
+        }
+    }
 }

@@ -1,5 +1,4 @@
 // Stand-in for Unity IAP, UnityEngine.Purchasing (the members the game calls): it offers the products the builder names and every purchase fails as unpaid; only tests may make it answer paid.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,11 +1,11 @@
 namespace ObleDor.Audio
 {
-	public enum AudioType
-	{
-		Master,
-		Music,
-		Sfx,
-		Ambient,
-		Voice,
-	}
+    public enum AudioType
+    {
+        Master,
+        Music,
+        Sfx,
+        Ambient,
+        Voice,
+    }
 }

@@ -1,9 +1,9 @@
 namespace ObleDor.Math
 {
-	public enum EaseType
-	{
-		Linear,
-		QuadIn,
-		QuadOut,
-	}
+    public enum EaseType
+    {
+        Linear,
+        QuadIn,
+        QuadOut,
+    }
 }

@@ -275,13 +275,13 @@ namespace UnityEngine
             {
                 child.gameObject.DestroyNow();
             }
+            destroyed = true;
             foreach (Component component in Components.ToArray())
             {
                 component.DestroyNow();
             }
             transform.SetParent(null, false);
             Live.Remove(this);
-            base.DestroyNow();
         }
     }
 }

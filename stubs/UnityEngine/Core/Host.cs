@@ -164,6 +164,7 @@ namespace UnityEngine
             SceneManager.Reset();
             Time.time = Time.unscaledTime = Time.timeSinceLevelLoad = 0f;
             Time.timeScale = 1f;
+            Input.Reset();
         }
     }
 }

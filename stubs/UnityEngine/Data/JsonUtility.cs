@@ -38,8 +38,13 @@ namespace UnityEngine
             return (T)FromJson(json, typeof(T));
         }
 
+        // empty text gives nothing and leaves an object as it is, as in Unity
         public static object FromJson(string json, Type type)
         {
+            if (string.IsNullOrEmpty(json))
+            {
+                return null;
+            }
             object obj = Activator.CreateInstance(type);
             FromJsonOverwrite(json, obj);
             return obj;
@@ -47,6 +52,10 @@ namespace UnityEngine
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
+            if (string.IsNullOrEmpty(json))
+            {
+                return;
+            }
             using (JsonDocument doc = JsonDocument.Parse(json))
             {
                 ReadFields(doc.RootElement, objectToOverwrite);

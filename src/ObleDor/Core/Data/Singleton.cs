@@ -7,67 +7,67 @@ using UnityEngine;
 
 namespace ObleDor.Core.Data
 {
-	public abstract class Singleton<T> : MonoBehaviour where T : Singleton<T>
-	{
-		private static T instance;
-		private bool initialised;
+    public abstract class Singleton<T> : MonoBehaviour where T : Singleton<T>
+    {
+        private static T instance;
+        private bool initialised;
 
-		public static T Instance
-		{
-			get
-			{
-				if (null == instance)
-				{
-					T found = FindObjectOfType<T>();
+        public static T Instance
+        {
+            get
+            {
+                if (null == instance)
+                {
+                    T found = FindObjectOfType<T>();
 
-					// These are read with no null check.
-					if (null == found && (typeof(T) == typeof(GameObjectPool) || typeof(T) == typeof(SpriteLoader)
-						|| typeof(T) == typeof(PurchaseController)))
-					{
-						found = new GameObject(typeof(T).Name).AddComponent<T>();
-					}
+                    // These are read with no null check.
+                    if (null == found && (typeof(T) == typeof(GameObjectPool) || typeof(T) == typeof(SpriteLoader)
+                        || typeof(T) == typeof(PurchaseController)))
+                    {
+                        found = new GameObject(typeof(T).Name).AddComponent<T>();
+                    }
 
-					if (null != found)
-					{
-						found.Setup();
-					}
-				}
+                    if (null != found)
+                    {
+                        found.Setup();
+                    }
+                }
 
-				return instance;
-			}
-		}
+                return instance;
+            }
+        }
 
-		public static bool IsActive
-		{
-			get { return null != Instance; }
-		}
+        public static bool IsActive
+        {
+            get { return null != Instance; }
+        }
 
-		protected void Awake()
-		{
-			Setup();
-		}
+        protected void Awake()
+        {
+            Setup();
+        }
 
-		private void Setup()
-		{
-			instance = (T)this;
+        private void Setup()
+        {
+            instance = (T)this;
 
-			if (!initialised)
-			{
-				initialised = true;
-				Init();
-			}
-		}
+            if (!initialised)
+            {
+                initialised = true;
+                Init();
+            }
+        }
 
-		protected virtual void Init()
-		{
-		}
+        protected virtual void Init()
+        {
+        }
 
-		protected void OnDestroy()
-		{
-			if (this == instance)
-			{
-				instance = null;
-			}
-		}
-	}
+        protected void OnDestroy()
+        {
+            if (this == instance)
+            {
+                instance = null;
+            }
+        }
+    }
 }
