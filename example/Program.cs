@@ -1,6 +1,7 @@
 // The start: plays Unity's part for the game on the stand-in engine. It builds the scenes, steps the
 // frames and passes the player's input in, read as commands from standard input, one a line.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using TMPro;
@@ -40,7 +41,7 @@ public static class Program
                 Wait(float.Parse(name, CultureInfo.InvariantCulture));
                 return true;
             case "click":
-                Button button = Find<Button>(name);
+                Button button = Find<Button>(name, words.Length > 2 ? int.Parse(words[2]) : 1);
                 if (button != null)
                 {
                     button.OnPointerClick(new PointerEventData(EventSystem.current));
@@ -60,8 +61,9 @@ public static class Program
                 }
                 break;
             case "show":
-                TextMeshProUGUI text = Find<TextMeshProUGUI>(name);
-                Console.WriteLine(name + ": " + (text != null ? text.text : "(not on screen)"));
+                string[] shown = Listed<TextMeshProUGUI>(name).Select(t => t.isActiveAndEnabled ? t.text : "-").Concat(Listed<Slider>(name)
+                    .Select(s => s.isActiveAndEnabled ? s.value.ToString("0.##", CultureInfo.InvariantCulture) : "-")).ToArray();
+                Console.WriteLine(name + ": " + (shown.Any(s => s != "-") ? string.Join(" | ", shown) : "(not on screen)"));
                 return true;
             case "quit":
                 return false;
@@ -81,13 +83,26 @@ public static class Program
         }
     }
 
-    // the object of that name that is on screen now
-    static T Find<T>(string name) where T : Behaviour
+    // the objects of that name whose parent is on screen, in hierarchy order; hidden ones keep their place ("-")
+    static List<T> Listed<T>(string name) where T : Behaviour
     {
-        T found = UnityEngine.Object.FindObjectsOfType<T>().LastOrDefault(c => c.isActiveAndEnabled && string.Equals(c.name, name, StringComparison.OrdinalIgnoreCase));
-        if (found == null)
+        return GameObject.Live.Where(go => string.Equals(go.name, name, StringComparison.OrdinalIgnoreCase) && (go.transform.parent ?? go.transform).gameObject.activeInHierarchy)
+            .Select(go => go.GetComponent<T>()).Where(c => c != null).OrderBy(c => Order(c.transform), StringComparer.Ordinal).ToList();
+    }
+
+    static string Order(Transform t)
+    {
+        return t.parent == null ? GameObject.Live.IndexOf(t.gameObject).ToString("D6") : Order(t.parent) + "/" + t.GetSiblingIndex().ToString("D4");
+    }
+
+    // the index-th (from 1) object of that name, when it is on screen now
+    static T Find<T>(string name, int index = 1) where T : Behaviour
+    {
+        T found = Listed<T>(name).ElementAtOrDefault(index - 1);
+        if (found == null || !found.isActiveAndEnabled)
         {
             Console.WriteLine("no " + typeof(T).Name + " named " + name + " on screen");
+            return null;
         }
         return found;
     }

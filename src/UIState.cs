@@ -18,9 +18,11 @@ public class UIState : State {
         base.OnEnter();
         gameObject.SetActive(true);
         UiOpened();
-        MainMenuScene.Instance.MissionDisplayList.SetActive(displayMissionList);
-        if(displayMissionList){
-			MainMenuScene.Instance.MissionDisplayList.Refresh();
+        if(MainMenuScene.IsActive){
+            MainMenuScene.Instance.MissionDisplayList.SetActive(displayMissionList);
+            if(displayMissionList){
+			    MainMenuScene.Instance.MissionDisplayList.Refresh();
+            }
         }
         
         UIUtil.SetInitialSelection(initialSelected);
