@@ -132,8 +132,8 @@ public static partial class Scenes
             Effect<CollectableMagnetEffect>(EffectNames.MagnetEffect, ("useDisplay", true)),
             Effect<ReplacementNutEffect>(EffectNames.MidasNutEffect, ("useDisplay", true), ("replacementPrefab", Nut("nuts/midas", NutType.Gold))),
             Effect<SlowTimeEffect>(EffectNames.SlowEffect, ("useDisplay", true)),
-            Effect<CrashHelmetEffect>(EffectNames.CrashHelmet),
-            Effect<CrashHelmetEffect>(EffectNames.CrashHelmetStart),
+            Effect<CrashHelmetEffect>(EffectNames.CrashHelmet, ("maxHealth", 2)),
+            Effect<CrashHelmetEffect>(EffectNames.CrashHelmetStart, ("maxHealth", 2)),
             Effect<InvulernableEffect>("collisionInvulnerable", ("makeInvulnerable", true), ("time", 2f)),
             Effect<SpiderWebEffect>(EffectNames.SpiderWebEffect, ("forwardSpeed", 0.5f)),
             Effect<PoisonEffect>(EffectNames.BeehivePoison, ("sickenMinimumCurve", Sick(-0.5f)), ("sickenMaximumCurve", Sick(0.5f)))

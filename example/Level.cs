@@ -65,9 +65,9 @@ public static partial class Scenes
         BaseSection cableway = Regular("level/woods/cableway", tree, -8f, s =>
         {
             GameObject cable = Item(s, "Cable", 0f, 10f);
-            Build.Add<GondolaSectionComponent>(cable, ("targetSpline", Spline(cable, new Vector3(-12f, 6f, 0f), new Vector3(4f, 6f, 0f))),
+            Build.Add<GondolaSectionComponent>(cable, ("targetSpline", Spline(cable, new Vector3(-12f, 6f, 0f), new Vector3(12f, 6f, 0f))),
                 ("gondolaPrefab", gondola), ("section", s));
-            Pick(s, helmet, 30f);
+            Pick(s, slow, 30f);
         });
         BaseSection bridge = Section<StaticSection>("level/bridge", 100f);
         BaseSection glade = Section<StaticSection>("level/owl/glade", 150f);
@@ -227,7 +227,7 @@ public static partial class Scenes
     // what the lava door's clips do: open lowers the door into the lava, idle raises it again
     class DoorClip : StateMachineBehaviour
     {
-        public bool open;
+        public bool open = false;
 
         public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {

@@ -160,6 +160,6 @@ public class PlayerData
 
     public DeathData GetDeath(string source)
     {
-        return deaths.Find(d => d.source == source);
+        return deaths.Find(d => string.Equals(d.source, source, StringComparison.OrdinalIgnoreCase));
     }
 }
