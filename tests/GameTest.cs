@@ -34,11 +34,23 @@ public abstract class GameTest : IDisposable
         Program.Wait(8f);
     }
 
-    protected static void Run(params string[] commands)
+    // runs the start's commands and gives back what the program printed meanwhile
+    protected static string Run(params string[] commands)
     {
-        foreach (string command in commands)
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
         {
-            Program.Run(command);
+            foreach (string command in commands)
+            {
+                Program.Run(command);
+            }
         }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
     }
 }
