@@ -1,6 +1,9 @@
 // The tests' base: a fresh stand-in engine and save folder for each test, and the example's scenes.
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
+using ObleDor.Audio;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -13,13 +16,34 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
-        Host.Reset();
+        NewProcess();
         Application.persistentDataPath = SaveFolder;
+    }
+
+    // as when the program ends and starts again: no objects or assets, and the statics of a new process
+    protected static void NewProcess()
+    {
+        Host.Reset();
+        ((IDictionary)typeof(Resources).GetField("registered", Statics).GetValue(null)).Clear();
+        Static(typeof(Scenes), "themeList", null);
+        Static(typeof(MasterSaveSystem), "instance", null);
+        Static(typeof(PlayerPrefs), "prefs", null);
+        foreach (string volume in new[] { "masterVolume", "musicVolume", "sfxVolume", "ambientVolume" })
+        {
+            Static(typeof(AudioManager), volume, 1f);
+        }
+    }
+
+    const BindingFlags Statics = BindingFlags.NonPublic | BindingFlags.Static;
+
+    static void Static(Type type, string field, object value)
+    {
+        type.GetField(field, Statics).SetValue(null, value);
     }
 
     public void Dispose()
     {
-        Host.Reset();
+        NewProcess();
         if (Directory.Exists(SaveFolder))
         {
             Directory.Delete(SaveFolder, true);

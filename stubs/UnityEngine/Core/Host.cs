@@ -34,7 +34,7 @@ namespace UnityEngine
             {
                 prefab.isAsset = true;
                 prefab.SetActiveSilently(true);
-                GameObject.Live.Remove(prefab);
+                GameObject.Live.RemoveAll(go => go.transform.root == prefab.transform);
             }
             Resources.Register(path, asset);
         }
@@ -165,6 +165,7 @@ namespace UnityEngine
             Time.time = Time.unscaledTime = Time.timeSinceLevelLoad = 0f;
             Time.timeScale = 1f;
             Input.Reset();
+            Application.QuitRequested = false;
         }
     }
 }
