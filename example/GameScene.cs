@@ -90,6 +90,7 @@ public static partial class Scenes
             ("powerUpDisplay", Build.Add<PowerUpDisplay>(timer, ("boostFill", Build.Add<Image>(timer)), ("hudAnimator", Animate(go)),
                 ("boostColor", bar.transform), ("endPos", new Vector2(100f, 0f)))));
         Click(go.transform, "Pause", hud.OnPauseClicked);
+        Feedback(go.transform);
         return hud;
     }
 

@@ -1,7 +1,5 @@
 // Jobs 4-10: a run from Play to the end-of-round screen, and the rules of flying, nuts, power-ups, hazards and obstacles.
 using System;
-using System.Collections;
-using System.Reflection;
 using ObleDor.Audio;
 using UnityEngine;
 using Xunit;
@@ -10,20 +8,6 @@ using Object = UnityEngine.Object;
 
 public class RunTests : GameTest
 {
-    public RunTests()
-    {
-        NewProcess();
-    }
-
-    // what a new run of the program starts with: an earlier test's boot left assets, the theme list and save systems in statics
-    static void NewProcess()
-    {
-        const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
-        ((IDictionary)typeof(Resources).GetField("registered", flags).GetValue(null)).Clear();
-        typeof(Scenes).GetField("themeList", flags).SetValue(null, null);
-        typeof(MasterSaveSystem).GetField("instance", flags).SetValue(null, null);
-    }
-
     static PlayerEntity Player => GameScene.Instance.PlayerManager.PlayerEntity;
 
     static RunData RunData => GameManager.Instance.CurrentRunData;
@@ -315,7 +299,6 @@ public class RunTests : GameTest
         Assert.DoesNotContain(PlayerData.activeMissions, m => m.MissionId == 3);
 
         int nuts = PlayerData.Nuts;
-        Host.Reset();
         NewProcess();
         Boot();
         Assert.Equal(3, PlayerData.runs);

@@ -54,17 +54,10 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
             SceneManager.LoadPending();
+            StartNew();
             Physics.Step();
-            List<MonoBehaviour> behaviours = Running<MonoBehaviour>();
-            foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started).ToArray())
-            {
-                if (Runs(behaviour))
-                {
-                    behaviour.started = true;
-                    Lifecycle.Call(behaviour, "Start", null);
-                }
-            }
-            Message(behaviours, "Update");
+            StartNew();
+            Message(Running<MonoBehaviour>(), "Update");
             foreach (MonoBehaviour behaviour in AllBehaviours())
             {
                 foreach (Coroutine coroutine in behaviour.Routines.ToArray())
@@ -111,6 +104,19 @@ namespace UnityEngine
                 }
             }
             Input.EndFrame();
+        }
+
+        // Start comes before a script's first physics message and first Update
+        static void StartNew()
+        {
+            foreach (MonoBehaviour behaviour in Running<MonoBehaviour>().Where(b => !b.started))
+            {
+                if (Runs(behaviour))
+                {
+                    behaviour.started = true;
+                    Lifecycle.Call(behaviour, "Start", null);
+                }
+            }
         }
 
         static bool Runs(Component component)
