@@ -86,6 +86,21 @@ public class MissionTests : GameTest
         Assert.True(achievements.Single(a => a.id == "YOUR_ACHIEVEMENT_ID_GAWKER").completed);
     }
 
+    [Fact]
+    public void MissionFinishedDuringARunShowsItsPopup()
+    {
+        Boot();
+        UnityEngine.Random.InitState(1);
+        Run("click Play", "axis Horizontal 1");
+        string shown = "";
+        for (int i = 0; i < 300 && !shown.Contains("Detail: Nut Grabber"); i++)
+        {
+            shown = Run("wait 0.1", "show Detail");
+        }
+
+        Assert.Contains("Detail: Nut Grabber", shown);
+    }
+
     static long Best(string board)
     {
         long best = -1;
