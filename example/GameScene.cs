@@ -91,6 +91,9 @@ public static partial class Scenes
                 ("boostColor", bar.transform), ("endPos", new Vector2(100f, 0f)))));
         Click(go.transform, "Pause", hud.OnPauseClicked);
         Feedback(go.transform);
+        AxisButtonPair steering = Build.Add<AxisButtonPair>(go, ("axis", "Horizontal"));
+        Build.Add<AxisButton>(Build.Object("Left", go.transform), ("controller", steering), ("value", -1f));
+        Build.Add<AxisButton>(Build.Object("Right", go.transform), ("controller", steering), ("value", 1f));
         return hud;
     }
 

@@ -51,7 +51,21 @@ public static class Program
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), name, true));
                 break;
             case "axis":
-                Input.SetAxis(name, float.Parse(words[2], CultureInfo.InvariantCulture));
+                // a touch button on screen is held down (any value) or let go (0); else the keyboard's axis is held
+                float value = float.Parse(words[2], CultureInfo.InvariantCulture);
+                AxisButton touch = Listed<AxisButton>(name).FirstOrDefault(b => b.isActiveAndEnabled);
+                if (touch == null)
+                {
+                    Input.SetAxis(name, value);
+                }
+                else if (value != 0f)
+                {
+                    touch.OnPointerDown(new PointerEventData(EventSystem.current));
+                }
+                else
+                {
+                    touch.OnPointerUp(new PointerEventData(EventSystem.current));
+                }
                 break;
             case "slider":
                 Slider slider = Find<Slider>(name);

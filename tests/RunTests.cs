@@ -80,6 +80,8 @@ public class RunTests : GameTest
         float startSpeed = Player.UnmodifiedSpeed;
         Run("axis Horizontal -1", "wait 0.2");
         Assert.True(Player.transform.position.x < -1f);
+        Run("axis Horizontal 0", "axis Right 1", "wait 1", "axis Right 0");
+        Assert.True(Player.transform.position.x > 1f);
 
         string output = Run("axis Horizontal 1", "wait 20", "show Distance");
         Assert.Equal(12f, Player.transform.position.x);
