@@ -6,6 +6,7 @@ using System.Reflection;
 using ObleDor.Audio;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,7 +25,9 @@ public abstract class GameTest : IDisposable
     protected static void NewProcess()
     {
         Host.Reset();
+        UnityEngine.Random.InitState(0);
         ((IDictionary)typeof(Resources).GetField("registered", Statics).GetValue(null)).Clear();
+        ((IDictionary)typeof(CrossPlatformInputManager).GetField("axes", Statics).GetValue(null)).Clear();
         Static(typeof(Scenes), "themeList", null);
         Static(typeof(MasterSaveSystem), "instance", null);
         Static(typeof(PlayerPrefs), "prefs", null);

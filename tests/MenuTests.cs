@@ -78,13 +78,13 @@ public class MenuTests : GameTest
         Boot();
         // play is ignored once the menu is on its way to the store
         Assert.Contains("Nuts: 0", Run("click Store", "click Play", "wait 4", "show Nuts"));
-        Assert.Null(GameScene.Instance);
+        Assert.True(GameScene.Instance == null);
         Assert.Contains("Master: 1", Run("click Back", "wait 1", "click Settings", "wait 1", "show Master"));
         Run("click Back", "wait 1", "click Play", "wait 6");
-        Assert.NotNull(GameScene.Instance);
+        Assert.True(GameScene.Instance != null);
 
         string end = Run("click Pause", "wait 1", "click Quit", "wait 4", "show Distance", "click Store");
-        Assert.Null(GameScene.Instance);
+        Assert.True(GameScene.Instance == null);
         Assert.Matches(@"Distance: \d+m", end);
         Assert.Contains("no Button named Store on screen", end);
         Assert.DoesNotContain("no Button", Run("click Back", "wait 2", "click Store"));

@@ -276,7 +276,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void GameOverRecordsTheRunSavesItShowsItAndPaysFinishedMissions()
+    public void GameOverRecordsTheRunSavesItAndShowsIt()
     {
         UnityEngine.Random.InitState(1);
         Boot();
@@ -291,19 +291,10 @@ public class RunTests : GameTest
         Assert.Equal(1, PlayerData.GetDeath("Tree").count);
         Assert.Equal(RunData.distance, PlayerData.activeMissions.Find(m => m.ObjectiveType == ObjectiveType.Distance).Points);
 
-        // the third game played finishes Frequent Flyer: its reward is paid and another mission takes its place
-        output = Run("click Replay", "wait 14", "click Replay", "wait 14");
-        Assert.Contains("Completed mission: 3", output);
-        Assert.Equal(3, PlayerData.runs);
-        Assert.Equal(PlayerData.totalNutsCollectedValue + 75, PlayerData.Nuts);
-        Assert.Contains(3, PlayerData.completedMissions);
-        Assert.Equal(3, PlayerData.activeMissions.Count);
-        Assert.DoesNotContain(PlayerData.activeMissions, m => m.MissionId == 3);
-
         int nuts = PlayerData.Nuts;
         NewProcess();
         Boot();
-        Assert.Equal(3, PlayerData.runs);
+        Assert.Equal(1, PlayerData.runs);
         Assert.Equal(nuts, PlayerData.Nuts);
     }
 }

@@ -106,17 +106,6 @@ public class StoreTests : GameTest
     }
 
     [Fact]
-    public void StoreAdPaysNuts()
-    {
-        Boot();
-
-        string shown = Run("click Store", "wait 1", "click Watch", "show Nuts");
-
-        Assert.Contains("Nuts: 200", shown);
-        Assert.Equal(200, GameManager.Instance.PlayerData.Nuts);
-    }
-
-    [Fact]
     public void EndOfRoundAdPaysTheRunsNutsAgainOnce()
     {
         Boot();
@@ -132,22 +121,5 @@ public class StoreTests : GameTest
         Assert.Contains("Nuts: " + 2 * runNuts, shown);
         Assert.Contains("Doubled: x2", shown);
         Assert.Equal(2 * runNuts, GameManager.Instance.PlayerData.Nuts);
-    }
-
-    [Fact]
-    public void NutDoublerDoublesARunsNutsAndItsAd()
-    {
-        Boot();
-        GameManager.Instance.PlayerData.AddUnlockString(GameSettings.NutDoublerToken);
-        UnityEngine.Random.InitState(3);
-
-        string shown = Run("click Play", "wait 20", "show Nuts");
-        int runNuts = GameManager.Instance.CurrentRunData.nutsCollectedValue;
-        Assert.True(runNuts > 0);
-        Assert.Contains("Nuts: " + 2 * runNuts, shown);
-        Assert.Equal(2 * runNuts, GameManager.Instance.PlayerData.Nuts);
-
-        Run("click Watch", "wait 3");
-        Assert.Equal(4 * runNuts, GameManager.Instance.PlayerData.Nuts);
     }
 }

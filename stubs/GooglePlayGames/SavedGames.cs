@@ -34,11 +34,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
     public struct SavedGameMetadataUpdate
     {
-        public bool IsDescriptionUpdated { get { return UpdatedDescription != null; } }
-
         public string UpdatedDescription { get; private set; }
-
-        public bool IsPlayedTimeUpdated { get { return UpdatedPlayedTime.HasValue; } }
 
         public TimeSpan? UpdatedPlayedTime { get; private set; }
 

@@ -51,13 +51,11 @@ namespace UnityEngine.Purchasing
 
     public class ProductMetadata
     {
-        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
+        public ProductMetadata(string priceString, string title, string description)
         {
             localizedPriceString = priceString;
             localizedTitle = title;
             localizedDescription = description;
-            isoCurrencyCode = currencyCode;
-            this.localizedPrice = localizedPrice;
         }
 
         public string localizedPriceString { get; }
@@ -65,10 +63,6 @@ namespace UnityEngine.Purchasing
         public string localizedTitle { get; }
 
         public string localizedDescription { get; }
-
-        public string isoCurrencyCode { get; }
-
-        public decimal localizedPrice { get; }
     }
 
     public class Product
@@ -189,7 +183,7 @@ namespace UnityEngine.Purchasing
                 return;
             }
             Product[] products = builder.products
-                .Select(d => new Product(d, new ProductMetadata("$0.99", d.id, string.Empty, "USD", 0.99m)))
+                .Select(d => new Product(d, new ProductMetadata("$0.99", d.id, string.Empty)))
                 .ToArray();
             listener.OnInitialized(new StoreController(listener, new ProductCollection(products)), new ExtensionProvider());
         }

@@ -50,11 +50,6 @@ namespace UnityEngine.UI
             get { return vertices.Count; }
         }
 
-        public void AddVert(UIVertex v)
-        {
-            vertices.Add(v);
-        }
-
         public void PopulateUIVertex(ref UIVertex vertex, int i)
         {
             vertex = vertices[i];

@@ -28,10 +28,6 @@ namespace UnityEngine
         public float length { get; }
         public float normalizedTime { get; }
 
-        public bool IsName(string name)
-        {
-            return stateName != null && (name == stateName || name == "Base Layer." + stateName);
-        }
     }
 
     public class Animator : Behaviour, IFrameTick
@@ -111,11 +107,6 @@ namespace UnityEngine
             }
             next = state;
             nextTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            return current == null ? new AnimatorStateInfo() : new AnimatorStateInfo(current.name, current.length, time);
         }
 
         void IFrameTick.Tick()

@@ -147,8 +147,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> Routines = new List<Coroutine>();
         internal readonly List<Host.Invocation> Invocations = new List<Host.Invocation>();
 
-        public bool useGUILayout { get; set; }
-
         public static void print(object message)
         {
             Debug.Log(message);
@@ -222,9 +220,5 @@ namespace UnityEngine
             Invocations.RemoveAll(i => i.MethodName == methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return Invocations.Any(i => i.MethodName == methodName);
-        }
     }
 }

@@ -168,7 +168,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
 
         public float progress
         {
@@ -184,12 +183,7 @@ namespace UnityEngine
         public static float unscaledTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeSinceLevelLoad { get; internal set; }
 
-        public static float realtimeSinceStartup
-        {
-            get { return unscaledTime; }
-        }
     }
 }

@@ -237,28 +237,9 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in transform.Children.ToArray())
-            {
-                child.gameObject.BroadcastMessage(methodName, value, options);
-            }
-        }
-
         public static GameObject Find(string name)
         {
             return Live.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return Live.FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
         }
 
         internal override void DestroyNow()

@@ -19,11 +19,6 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().Name + ")";
@@ -175,12 +170,6 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
-    }
-
-    public enum HideFlags
-    {
-        None = 0,
-        HideAndDontSave = 61
     }
 
     public enum SendMessageOptions

@@ -30,11 +30,6 @@ namespace UnityEngine.SceneManagement
             return handle != 0;
         }
 
-        public int buildIndex
-        {
-            get { return handle; }
-        }
-
         public GameObject[] GetRootGameObjects()
         {
             int own = handle;
@@ -123,11 +118,6 @@ namespace UnityEngine.SceneManagement
             DontDestroyScene = NewScene("DontDestroyOnLoad");
         }
 
-        public static int sceneCount
-        {
-            get { return Loaded.Count - 1; }
-        }
-
         public static Scene GetActiveScene()
         {
             return SceneForNewObjects;
@@ -165,11 +155,6 @@ namespace UnityEngine.SceneManagement
             AsyncOperation operation = new AsyncOperation();
             pending.Add((sceneName, mode, operation));
             return operation;
-        }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            LoadSceneAsync(sceneName, mode);
         }
 
         public static AsyncOperation UnloadSceneAsync(Scene scene)

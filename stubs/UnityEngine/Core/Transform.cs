@@ -13,7 +13,6 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
-        public bool hasChanged { get; set; }
 
         public Transform parent
         {
@@ -24,16 +23,6 @@ namespace UnityEngine
         public Transform root
         {
             get { return parentValue == null ? this : parentValue.root; }
-        }
-
-        public int childCount
-        {
-            get { return Children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return Children[index];
         }
 
         public IEnumerator GetEnumerator()
@@ -103,16 +92,6 @@ namespace UnityEngine
                 parentValue.Children.Remove(this);
                 parentValue.Children.Insert(Mathf.Clamp(index, 0, parentValue.Children.Count), this);
             }
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
         }
 
         public Vector3 position
@@ -191,11 +170,6 @@ namespace UnityEngine
         {
             this.position = position;
             this.rotation = rotation;
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-        {
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
         }
 
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)

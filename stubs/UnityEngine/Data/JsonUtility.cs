@@ -33,23 +33,6 @@ namespace UnityEngine
             }
         }
 
-        public static T FromJson<T>(string json)
-        {
-            return (T)FromJson(json, typeof(T));
-        }
-
-        // empty text gives nothing and leaves an object as it is, as in Unity
-        public static object FromJson(string json, Type type)
-        {
-            if (string.IsNullOrEmpty(json))
-            {
-                return null;
-            }
-            object obj = Activator.CreateInstance(type);
-            FromJsonOverwrite(json, obj);
-            return obj;
-        }
-
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             if (string.IsNullOrEmpty(json))

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Input and KeyCode: axes, buttons and keys that the host sets for the next frames.
+// Stand-in for UnityEngine's Input and KeyCode: axes and keys that the host sets for the next frames.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,20 +6,13 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276
+        Escape = 27
     }
 
     public static class Input
     {
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        static readonly HashSet<string> buttonsDown = new HashSet<string>();
 
         public static float GetAxis(string axisName)
         {
@@ -30,7 +23,7 @@ namespace UnityEngine
         // "Cancel" is bound to Escape, as in Unity's default input settings.
         public static bool GetButtonDown(string buttonName)
         {
-            return buttonsDown.Contains(buttonName) || (buttonName == "Cancel" && keysDown.Contains(KeyCode.Escape));
+            return buttonName == "Cancel" && keysDown.Contains(KeyCode.Escape);
         }
 
         public static bool GetKeyDown(KeyCode key)
@@ -50,16 +43,10 @@ namespace UnityEngine
             keysDown.Add(key);
         }
 
-        internal static void PressButton(string name)
-        {
-            buttonsDown.Add(name);
-        }
-
         // Called by the frame step at the end of each frame.
         internal static void EndFrame()
         {
             keysDown.Clear();
-            buttonsDown.Clear();
         }
 
         internal static void Reset()

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Collider, BoxCollider, SphereCollider and CapsuleCollider: their values and world-space AABB bounds.
+// Stand-in for UnityEngine's Collider and BoxCollider: their values and world-space AABB bounds.
 namespace UnityEngine
 {
     public class Collider : Component
@@ -41,34 +41,6 @@ namespace UnityEngine
         internal override Bounds WorldBounds()
         {
             return RotatedBox(center, size);
-        }
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-
-        internal override Bounds WorldBounds()
-        {
-            Vector3 s = transform.lossyScale;
-            float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-            return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
-        }
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        // 0 = X, 1 = Y, 2 = Z.
-        public int direction { get; set; } = 1;
-
-        internal override Bounds WorldBounds()
-        {
-            float d = 2f * radius, h = Mathf.Max(height, d);
-            return RotatedBox(center, new Vector3(direction == 0 ? h : d, direction == 1 ? h : d, direction == 2 ? h : d));
         }
     }
 }

@@ -85,11 +85,6 @@ namespace UnityEngine
             globalFloats[name] = value;
         }
 
-        public static float GetGlobalFloat(string name)
-        {
-            float value;
-            return globalFloats.TryGetValue(name, out value) ? value : 0f;
-        }
     }
 
     public class Texture : Object
