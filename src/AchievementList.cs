@@ -4,51 +4,19 @@
  */
 using System.Collections.Generic;
 
-public class AchievementList : IObjectiveList
+public class AchievementList : ObjectiveTable<AchievementList, AchievementData>
 {
-    private const string ResourcePath = "achievementList";
-    private static readonly string[] Header = { "id", "objectiveType", "time", "displayType", "neededPoints", "key", "title" };
+    protected override string ResourcePath { get { return "achievementList"; } }
+    protected override string[] Header { get { return new[] { "id", "objectiveType", "time", "displayType", "neededPoints", "key", "title" }; } }
 
-    private static AchievementList instance;
-    private readonly List<AchievementData> achievements = new List<AchievementData>();
-
-    public static AchievementList Instance
+    protected override void FillRest(AchievementData achievement, string[] row)
     {
-        get
-        {
-            if (null == instance)
-            {
-                Load();
-            }
-            return instance;
-        }
-    }
-
-    public static void Load()
-    {
-        if (null != instance)
-        {
-            return;
-        }
-
-        instance = new AchievementList();
-        foreach (string[] row in ObjectiveTable.Read(ResourcePath, Header))
-        {
-            AchievementData achievement = ObjectiveTable.Fill(new AchievementData(), row);
-            achievement.key = row[5];
-            instance.achievements.Add(achievement);
-        }
-    }
-
-    public bool GetObjective(int objectiveID, out ObjectiveData objectiveData)
-    {
-        objectiveData = achievements.Find(a => a.id == objectiveID);
-        return null != objectiveData;
+        achievement.key = row[5];
     }
 
     public void PopulateAchievements(List<ActiveAchievementData> active)
     {
-        foreach (AchievementData achievement in achievements)
+        foreach (AchievementData achievement in objectives)
         {
             if (!active.Exists(a => a.ObjectiveId == achievement.id))
             {

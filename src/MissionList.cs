@@ -4,48 +4,16 @@
  */
 using System.Collections.Generic;
 
-public class MissionList : IObjectiveList
+public class MissionList : ObjectiveTable<MissionList, MissionData>
 {
-    private const string ResourcePath = "missionList";
-    private static readonly string[] Header = { "id", "objectiveType", "time", "displayType", "neededPoints", "title", "description", "reward" };
+    protected override string ResourcePath { get { return "missionList"; } }
+    protected override string[] Header { get { return new[] { "id", "objectiveType", "time", "displayType", "neededPoints", "title", "description", "reward" }; } }
 
-    private static MissionList instance;
-    private readonly List<MissionData> missions = new List<MissionData>();
-
-    public static MissionList Instance
+    protected override void FillRest(MissionData mission, string[] row)
     {
-        get
-        {
-            if (null == instance)
-            {
-                Load();
-            }
-            return instance;
-        }
-    }
-
-    public static void Load()
-    {
-        if (null != instance)
-        {
-            return;
-        }
-
-        instance = new MissionList();
-        foreach (string[] row in ObjectiveTable.Read(ResourcePath, Header))
-        {
-            MissionData mission = ObjectiveTable.Fill(new MissionData(), row);
-            mission.title = row[5];
-            mission.description = row[6];
-            mission.reward = int.Parse(row[7]);
-            instance.missions.Add(mission);
-        }
-    }
-
-    public bool GetObjective(int objectiveID, out ObjectiveData objectiveData)
-    {
-        objectiveData = missions.Find(m => m.id == objectiveID);
-        return null != objectiveData;
+        mission.title = row[5];
+        mission.description = row[6];
+        mission.reward = int.Parse(row[7]);
     }
 
     /// <summary>
@@ -54,9 +22,9 @@ public class MissionList : IObjectiveList
     /// </summary>
     public void PopulateMissions(List<int> completed, List<ActiveMissionData> active)
     {
-        for (int i = 0; i < missions.Count && active.Count < GameSettings.MissionCount; i++)
+        for (int i = 0; i < objectives.Count && active.Count < GameSettings.MissionCount; i++)
         {
-            MissionData mission = missions[i];
+            MissionData mission = objectives[i];
             if (!completed.Contains(mission.id) && !active.Exists(m => m.MissionId == mission.id))
             {
                 active.Add(new ActiveMissionData(mission));
