@@ -34,9 +34,5 @@ namespace UnityEngine
             get { return content; }
         }
 
-        public byte[] bytes
-        {
-            get { return System.Text.Encoding.UTF8.GetBytes(content); }
-        }
     }
 }

@@ -59,8 +59,6 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject source, Dictionary<object, object> map, List<(Component, Component)> pairs)
         {
             GameObject copy = new GameObject(source.name, true);
-            copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.isStatic = source.isStatic;
             copy.SetActiveSilently(source.activeSelf);
             map[source] = copy;

@@ -32,17 +32,6 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return gameObject.CompareTag(tag);
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
@@ -71,21 +60,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             return gameObject.GetComponentInParent<T>();
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return gameObject.GetComponentsInParent<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            gameObject.SendMessage(methodName, value, options);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            gameObject.SendMessage(methodName, null, options);
         }
 
         internal override void DestroyNow()
@@ -147,11 +121,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> Routines = new List<Coroutine>();
         internal readonly List<Host.Invocation> Invocations = new List<Host.Invocation>();
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
@@ -202,12 +171,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            InvokeRepeating(methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Invocations.Add(new Host.Invocation { MethodName = methodName, Due = Time.time + time, RepeatRate = repeatRate });
+            Invocations.Add(new Host.Invocation { MethodName = methodName, Due = Time.time + time });
         }
 
         public void CancelInvoke()

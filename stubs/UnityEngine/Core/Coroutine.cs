@@ -169,10 +169,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
 
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
     }
 
     public static class Time
@@ -183,7 +179,6 @@ namespace UnityEngine
         public static float unscaledTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float timeSinceLevelLoad { get; internal set; }
 
     }
 }

@@ -54,8 +54,6 @@ namespace UnityEngine
             get { return this; }
         }
 
-        public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool isStatic { get; set; }
 
         public Scene scene
@@ -84,11 +82,6 @@ namespace UnityEngine
         internal bool IsAssetTree
         {
             get { return transform.root.gameObject.isAsset; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
         }
 
         public void SetActive(bool value)
@@ -196,29 +189,9 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> found = new List<T>();
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                found.AddRange(t.gameObject.GetComponents<T>());
-            }
-            return found.ToArray();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             SendMessage(methodName, null, options);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)

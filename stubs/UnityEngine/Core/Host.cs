@@ -17,7 +17,6 @@ namespace UnityEngine
         {
             public string MethodName;
             public float Due;
-            public float RepeatRate;
         }
 
         static readonly List<(Object target, float due)> destroyQueue = new List<(Object, float)>();
@@ -52,7 +51,6 @@ namespace UnityEngine
             Time.unscaledTime += dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.timeSinceLevelLoad += Time.deltaTime;
             SceneManager.LoadPending();
             StartNew();
             Physics.Step();
@@ -66,14 +64,7 @@ namespace UnityEngine
                 }
                 foreach (Invocation invocation in behaviour.Invocations.Where(i => i.Due <= Time.time).ToArray())
                 {
-                    if (invocation.RepeatRate > 0f)
-                    {
-                        invocation.Due += invocation.RepeatRate;
-                    }
-                    else
-                    {
-                        behaviour.Invocations.Remove(invocation);
-                    }
+                    behaviour.Invocations.Remove(invocation);
                     if (behaviour.gameObject.activeInHierarchy)
                     {
                         Lifecycle.Call(behaviour, invocation.MethodName, null);
@@ -168,7 +159,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             SceneManager.Builders.Clear();
             SceneManager.Reset();
-            Time.time = Time.unscaledTime = Time.timeSinceLevelLoad = 0f;
+            Time.time = Time.unscaledTime = 0f;
             Time.timeScale = 1f;
             Input.Reset();
             Application.QuitRequested = false;

@@ -143,11 +143,6 @@ namespace UnityEngine
             return FindObjectsOfType<T>().FirstOrDefault();
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            return FindObjectsOfType(type).FirstOrDefault();
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();

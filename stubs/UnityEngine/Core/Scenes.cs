@@ -74,7 +74,6 @@ namespace UnityEngine.SceneManagement
         internal static Scene DontDestroyScene;
 
         public static event Action<Scene, Scene> activeSceneChanged;
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         // objects made outside any scene build go to the active scene, as in Unity
         internal static Scene SceneForNewObjects
@@ -110,7 +109,6 @@ namespace UnityEngine.SceneManagement
             building = default(Scene);
             DontDestroyScene = NewScene("DontDestroyOnLoad");
             activeSceneChanged = null;
-            sceneLoaded = null;
         }
 
         static SceneManager()
@@ -213,7 +211,6 @@ namespace UnityEngine.SceneManagement
                 }
                 Lifecycle.WakeAll(created);
                 load.operation.isDone = true;
-                sceneLoaded?.Invoke(scene, load.mode);
             }
         }
     }

@@ -117,21 +117,10 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
             set { rotation = Quaternion.LookRotation(value); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
         }
 
         public Vector3 up
@@ -159,11 +148,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
         }
 
         public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
@@ -250,8 +234,6 @@ namespace UnityEngine
     {
         public Vector2 anchoredPosition { get; set; }
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         public Rect rect
