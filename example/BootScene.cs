@@ -57,7 +57,7 @@ public static partial class Scenes
         Label(splash.transform, "Splash", "Going Nuts 2");
         splash.SetActive(false);
         Build.Add<MainMenuGameState>(Build.Object("MainMenuState", go.transform), ("stateName", "mainMenu"), ("sceneName", MenuScene));
-        Build.Add<GameGameState>(Build.Object("GameState", go.transform), ("stateName", "game"), ("sceneName", "Game"));
+        Build.Add<GameGameState>(Build.Object("GameState", go.transform), ("stateName", "game"), ("sceneName", GameSceneName));
         return Build.Add<StateController>(go, ("loadStateOnStart", false));
     }
 

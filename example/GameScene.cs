@@ -50,7 +50,7 @@ public static partial class Scenes
             }
             Build.Set(scene, ("stateController", Build.Add<StateController>(states, ("startState", "waitForLoad"))), ("gameLevelManager", levelManager),
                 ("playerManager", Build.Add<PlayerManager>(Build.Object("Player", t))), ("hud", Hud(t)), ("pauseMenu", Pause(t)),
-                ("settingsMenu", GameSettings(t)), ("cameraController", cameraController), ("effectLibrary", Effects(t)),
+                ("settingsMenu", SettingsPanel(t)), ("cameraController", cameraController), ("effectLibrary", Effects(t)),
                 ("windController", Build.Add<WindController>(Build.Object("Wind", t), ("windSource", wind))));
         });
     }
@@ -107,7 +107,8 @@ public static partial class Scenes
         return menu;
     }
 
-    static SettingsMenu GameSettings(Transform parent)
+    // the volume sliders and Back, in a run and in the menu
+    static SettingsMenu SettingsPanel(Transform parent)
     {
         GameObject go = UiState(parent, "SettingsMenu");
         SettingsMenu menu = Build.Add<SettingsMenu>(go, ("masterVolumeSlider", Volume(go.transform, "Master", AudioType.Master)),

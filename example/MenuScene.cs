@@ -104,16 +104,13 @@ public static partial class Scenes
     // settings: the volume sliders, VR, sign out, reset, back
     static void Settings(Transform parent, Animator cameraAnimator)
     {
-        GameObject go = UiState(parent, "SettingsMenu");
-        SettingsMenu menu = Build.Add<SettingsMenu>(go, ("masterVolumeSlider", Volume(go.transform, "Master", AudioType.Master)),
-            ("musicVolumeSlider", Volume(go.transform, "Music", AudioType.Music)), ("sfxVolumeSlider", Volume(go.transform, "Effects", AudioType.Sfx)),
-            ("ambientVolumeSlider", Volume(go.transform, "Ambient", AudioType.Ambient)), ("panelAnimator", Animate(go)));
+        SettingsMenu menu = SettingsPanel(parent);
+        GameObject go = menu.gameObject;
         Build.Add<SettingsMenuState>(go, ("stateName", "settings"), ("settingsMenu", menu), ("cameraAnimator", cameraAnimator), ("panelAnimator", go.GetComponent<Animator>()));
         Build.Add<UIBackPress>(go, ("targetState", "mainMenu"));
         Click(go.transform, "VR", menu.VrButtonClicked);
         Click(go.transform, "SignOut", menu.SignOutClicked);
         Click(go.transform, "Reset", menu.Reset);
-        Click(go.transform, "Back", menu.Close);
     }
 
     // the end-of-round screen: nuts and distance counted up, the ad for double nuts, back and replay
