@@ -119,6 +119,7 @@ public static partial class Scenes
             ("additionalInitialCollectableSpawnDistance", 200f), ("minCollectableSpawnDistance", 150f), ("maxCollectableSpawnDistance", 300f));
     }
 
+    // the prefab registered under path, built the first time it is asked for
     static GameObject Asset(string path, Action<GameObject> build)
     {
         return Resources.Load<GameObject>(path) ?? Build.Prefab(path, build);

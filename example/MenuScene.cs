@@ -152,7 +152,7 @@ public static partial class Scenes
     // a mission on the board: its title and points, a fill bar, and an animator whose finished state hides it
     static GameObject MissionPrefab()
     {
-        return Resources.Load<GameObject>("ui/MissionDisplay") ?? Build.Prefab("ui/MissionDisplay", go =>
+        return Asset("ui/MissionDisplay", go =>
         {
             Build.Add<MissionDisplay>(go, ("titleTextField", Label(go.transform, "Mission")), ("pointsTextField", Label(go.transform, "Progress")),
                 ("progressTime", 0.5f), ("finishedTrigger", "finished"), ("fillDisplay", Build.Add<ProgressFillDisplay>(go, ("fillImage", Build.Add<Image>(go)),
@@ -165,7 +165,7 @@ public static partial class Scenes
     // a store item: title, description, an "Owned" mark and its button, plus the fields of its kind
     static GameObject ItemPrefab<T>(string path, string button, Action<T, Transform> fields, string title = "") where T : BaseStoreItemDisplay
     {
-        return Resources.Load<GameObject>(path) ?? Build.Prefab(path, go =>
+        return Asset(path, go =>
         {
             T display = go.AddComponent<T>();
             GameObject owned = Label(go.transform, "Owned", "Owned").gameObject;
