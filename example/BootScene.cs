@@ -70,8 +70,6 @@ public static partial class Scenes
 
     static T Behaviour<T>(params (string field, object value)[] fields) where T : StateMachineBehaviour
     {
-        T behaviour = ScriptableObject.CreateInstance<T>();
-        Build.Set(behaviour, fields);
-        return behaviour;
+        return Build.Set(ScriptableObject.CreateInstance<T>(), fields);
     }
 }

@@ -75,7 +75,7 @@ public static partial class Scenes
                 ("playerMovement", Build.Add<PlayerMovement>(go, ("playerEntity", player))),
                 ("forwardSpeedCurve", new AnimationCurve(new Keyframe(0f, 60f, 0f, 0.75f), new Keyframe(120f, 150f, 0.75f, 0f))),
                 ("horizontalSpeedCurve", new AnimationCurve(new Keyframe(0f, 30f, 0f, 0.25f), new Keyframe(120f, 60f, 0.25f, 0f))),
-                ("defaultCrashTriggers", Set(new CrashTriggerSet(), ("crashCenter", "crash"), ("crashLeft", "crash"), ("crashRight", "crash"))),
+                ("defaultCrashTriggers", Build.Set(new CrashTriggerSet(), ("crashCenter", "crash"), ("crashLeft", "crash"), ("crashRight", "crash"))),
                 ("beehivePoisonEffect", poison), ("nutChompSfx", Sfx()), ("goldNutChompSfx", Sfx()), ("celebrateSfx", Sfx()));
         });
     }
@@ -124,7 +124,7 @@ public static partial class Scenes
         GameObject go = Build.Object("Effects", parent);
         GamePlayEffect Effect<T>(string name, params (string field, object value)[] fields) where T : GamePlayEffect
         {
-            return Set(Build.Add<T>(Build.Object(name, go.transform), ("effectName", name)), fields);
+            return Build.Set(Build.Add<T>(Build.Object(name, go.transform), ("effectName", name)), fields);
         }
         GameLevelManager.SpeedCurveData Sick(float slope)
         {
@@ -145,14 +145,8 @@ public static partial class Scenes
         }));
     }
 
-    static T Set<T>(T target, params (string field, object value)[] fields)
-    {
-        Build.Set(target, fields);
-        return target;
-    }
-
     static PlayRandomSFX Sfx()
     {
-        return Set(new PlayRandomSFX(), ("sfx", new AudioAsset[0]));
+        return Build.Set(new PlayRandomSFX(), ("sfx", new AudioAsset[0]));
     }
 }

@@ -136,7 +136,7 @@ public static partial class Scenes
     static T Obstacle<T>(GameObject go, string name, Vector3 size, params (string field, object value)[] fields) where T : Obstacle
     {
         Box(go, size);
-        return Set(Build.Add<T>(go, ("obstacleName", name)), fields);
+        return Build.Set(Build.Add<T>(go, ("obstacleName", name)), fields);
     }
 
     static GameObject Item(Component section, string name, float x, float z)
@@ -219,7 +219,7 @@ public static partial class Scenes
     {
         Theme theme = ScriptableObject.CreateInstance<Theme>();
         theme.name = name;
-        return Set(theme, ("themeName", name), ("isStartableTheme", startable), ("minThemeDistance", 1200f), ("startSection", start),
+        return Build.Set(theme, ("themeName", name), ("isStartableTheme", startable), ("minThemeDistance", 1200f), ("startSection", start),
             ("sectionGroups", groups.Select(g => new Theme.SectionGroup { sections = g }).ToArray()), ("wideSectionGroups", new Theme.SectionGroup[0]),
             ("levelEventInitialDistanceDelay", 400f), ("levelEventDistancDelay", 1500f), ("levelEvents", new[] { levelEvent }), ("fogColor", fog),
             ("skybox", new Material { name = name + "Sky" }));
