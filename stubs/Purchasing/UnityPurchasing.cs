@@ -117,8 +117,6 @@ namespace UnityEngine.Purchasing
         ProductCollection products { get; }
 
         void InitiatePurchase(Product product);
-
-        void InitiatePurchase(string productId);
     }
 
     public interface IExtensionProvider
@@ -204,11 +202,6 @@ namespace UnityEngine.Purchasing
             }
 
             public ProductCollection products { get; }
-
-            public void InitiatePurchase(string productId)
-            {
-                InitiatePurchase(products.WithID(productId));
-            }
 
             public void InitiatePurchase(Product product)
             {
