@@ -1,6 +1,6 @@
 // The level assets that a run streams: two themes and a transition, their sections, the lava and owl events, and the
-// collectables, obstacles and owl they carry. Sections are 24 wide; x 9 to 12 (the right edge) holds no deadly
-// obstacle but the lava doors and the owl, and every regular section has a tree at x 0.
+// collectables, obstacles, owl and tornado they carry. Sections are 24 wide; x 9 to 12 (the right edge) holds no deadly
+// obstacle but the lava doors, the gondolas' doors, the owl and a tornado drifting in, and every regular section has a tree at x 0.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,7 +35,25 @@ public static partial class Scenes
         {
             Obstacle<GondolaObstacle>(go, "Gondola", Vector3.one * 4f, ("spawnCollectable", nut), ("offset", new Vector3(0f, -6f, 0f)));
             Build.Add<FlyThroughArea>(Trigger(go.transform, "FlyThrough", 0f, 0f, new Vector3(4f, 30f, 4f)), ("flyThroughType", FlyThroughType.Gondola));
+            // the door in front of the hanging nut: it opens once the player is in its trigger, 30 ahead of it
+            GameObject door = Build.Object("Door", Build.Object("Doorway", go.transform).transform);
+            door.transform.parent.localPosition = new Vector3(0f, -6f, -2.5f);
+            Obstacle<GondolaDoorObstacle>(door, "GondolaDoor", new Vector3(4f, 4f, 0.5f), ("targetAnimator", Animate(door, DoorController())));
+            Box(door, new Vector3(6f, 6f, 30f), true).center = new Vector3(0f, 0f, -15f);
         }).GetComponent<GondolaObstacle>();
+        // a dynamite balloon hangs below the path and rises into it as the player comes near
+        GameObject balloon = Asset("obstacles/balloon", go =>
+        {
+            Obstacle<BalloonObstacle>(go, "Dynamite", Vector3.one * 4f, ("curveUp", new CurveUp()));
+            Build.Add<NearMissArea>(Trigger(go.transform, "NearMiss", 0f, 0f, new Vector3(10f, 30f, 4f)), ("nearMissType", NearMissType.DynamiteBalloon));
+        });
+        // the tornado drifts slowly, so it keeps to the side it comes up on
+        TornadoEntity tornado = Asset("enemies/tornado", go =>
+        {
+            Box(go, new Vector3(6f, 30f, 6f));
+            Build.Add<TornadoEntity>(go, ("crashTriggers", Build.Set(new CrashTriggerSet(), ("crashCenter", "crash"))), ("attackDamage", 1),
+                ("horizontalMaxSpeed", 2f), ("horizontalMaxAcceleration", 2f));
+        }).GetComponent<TornadoEntity>();
         Collectable speed = Pickup(EffectNames.JetpackEffect), magnet = Pickup(EffectNames.MagnetEffect), slow = Pickup(EffectNames.SlowEffect),
             helmet = Pickup(EffectNames.CrashHelmet), midas = Pickup(EffectNames.MidasNutEffect);
         pickups = new[] { speed, magnet, slow, helmet, midas };
@@ -60,6 +78,7 @@ public static partial class Scenes
         BaseSection thicket = Regular("level/woods/thicket", tree, 7.5f, s =>
         {
             Pick(s, midas, 0f);
+            Build.Add<TornadoSpawner>(Item(s, "Tornado", -6f, 0f), ("prefab", tornado), ("area", new Vector3(8f, 0f, 60f)), ("spawnChance", 0.9f));
             Build.Add<SpiderWebSectionComponent>(Item(s, "Web", 11f, 40f), ("prefab", web), ("spawnChance", 0.5f));
         });
         BaseSection cableway = Regular("level/woods/cableway", tree, -8f, s =>
@@ -72,8 +91,12 @@ public static partial class Scenes
         BaseSection bridge = Section<StaticSection>("level/bridge", 100f);
         BaseSection glade = Section<StaticSection>("level/owl/glade", 150f);
 
-        // the lava event: a switch at the right edge opens door 1 there, one at x -8 opens door 2 across the rest
-        LavaStaticSection switches = Section<LavaStaticSection>("level/lava/switches", 150f, s => Build.Set(s, ("switches", new[] { Switch(s, 1, 11f), Switch(s, 2, -8f) })));
+        // the lava event: a switch at the right edge opens door 1 there, one at x -8 opens door 2 across the rest; a balloon at the left edge
+        LavaStaticSection switches = Section<LavaStaticSection>("level/lava/switches", 150f, s =>
+        {
+            Build.Set(s, ("switches", new[] { Switch(s, 1, 11f), Switch(s, 2, -8f) }));
+            Build.Add<SectionSpawnPoint>(Build.Object("Balloon", s.transform), ("prefab", balloon)).transform.localPosition = new Vector3(-11f, -4f, 40f);
+        });
         LavaDoorSection doors = Section<LavaDoorSection>("level/lava/doors", 100f, s => Build.Set(s, ("doors", new[] { Door(s, 1, 10.5f, 5f), Door(s, 2, -2.5f, 21f) })));
         LevelEvent lava = Asset("events/lava", go => Build.Add<LavaLevelEvent>(go, ("sections", new BaseSection[] { switches, doors }), ("chance", 1f))).GetComponent<LevelEvent>();
 
@@ -210,9 +233,13 @@ public static partial class Scenes
     static LavaDoorObstacle Door(LavaDoorSection section, int id, float x, float width)
     {
         GameObject go = Item(section, "LavaDoor", x, 0f);
-        return Obstacle<LavaDoorObstacle>(go, "LavaDoor", new Vector3(width, 30f, 2f), ("doorId", id), ("targetAnimator", Animate(go,
-            new RuntimeAnimatorController().AddState("Idle", 1f, Behaviour<DoorClip>()).AddState("Open", 1f, Behaviour<DoorClip>(("open", true)))
-                .AddTransition("Idle", "Open", "open"))));
+        return Obstacle<LavaDoorObstacle>(go, "LavaDoor", new Vector3(width, 30f, 2f), ("doorId", id), ("targetAnimator", Animate(go, DoorController())));
+    }
+
+    static RuntimeAnimatorController DoorController()
+    {
+        return new RuntimeAnimatorController().AddState("Idle", 1f, Behaviour<DoorClip>()).AddState("Open", 1f, Behaviour<DoorClip>(("open", true)))
+            .AddTransition("Idle", "Open", "open");
     }
 
     static Theme Theme(string name, bool startable, StartSection start, BaseSection[][] groups, LevelEvent levelEvent, Color fog)
@@ -225,7 +252,7 @@ public static partial class Scenes
             ("skybox", new Material { name = name + "Sky" }));
     }
 
-    // what the lava door's clips do: open lowers the door into the lava, idle raises it again
+    // what the door clips do: open lowers the door out of the way (into the lava), idle raises it again
     class DoorClip : StateMachineBehaviour
     {
         public bool open = false;

@@ -62,6 +62,7 @@ public static partial class Scenes
         MainMenuUiState state = Build.Add<MainMenuUiState>(go, ("stateName", "mainMenu"), ("cameraAnimator", cameraAnimator),
             ("mainMenuAnimator", Animate(go)), ("displayMissionList", true));
         Build.Add<UIExitButton>(go);
+        Build.Add<VersionDisplay>(Label(go.transform, "Version").gameObject);
         Click(go.transform, "Store", state.StoreButtonClicked);
         Click(go.transform, "Settings", state.SettingsButtonClicked);
         Click(go.transform, "Achievements", state.AchievementsClicked);

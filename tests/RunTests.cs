@@ -225,6 +225,39 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void AGondolaDoorOpensAheadABalloonRisesIntoThePathAndATornadoEndsTheRun()
+    {
+        StartRun();
+        Run("axis Horizontal -1", "wait 1");
+        GameScene.Instance.GivePlayerEffect(EffectNames.CrashHelmet);
+        GameObject gondola = Place("obstacles/gondola");
+        gondola.GetComponent<GondolaObstacle>().enabled = false;
+        Transform door = gondola.transform.Find("Doorway/Door");
+        gondola.transform.position = Player.transform.position + new Vector3(0f, 6f, 12f);
+        Assert.Equal(0f, door.localPosition.y);
+        Program.Wait(0.1f);
+        Assert.Equal(-40f, door.localPosition.y);
+        MoveOntoPlayer(gondola, 0f, 6f);
+        Assert.Equal(2, Player.CurrentHealth);
+
+        ActiveAchievementData explody = PlayerData.activeAchievements.Find(a => a.ObjectiveType == ObjectiveType.CollisionDynamite);
+        GameObject balloon = Place("obstacles/balloon");
+        Program.Wait(0.1f);
+        Assert.Equal(0f, balloon.transform.position.y);
+        balloon.transform.position = new Vector3(0f, 0f, 20f);
+        Program.Wait(0.1f);
+        Assert.True(balloon.transform.position.y > 0f);
+        MoveOntoPlayer(balloon);
+        Assert.True(explody.IsFinished);
+        Assert.Equal(1, Player.CurrentHealth);
+
+        Program.Wait(2f);
+        MoveOntoPlayer(Place("enemies/tornado"));
+        Assert.Equal("end", PlayState());
+        Assert.Equal(1, PlayerData.GetDeath("Tornado").count);
+    }
+
+    [Fact]
     public void LeavingANearMissOrFlyThroughAreaCountsForMissionsAndAchievements()
     {
         MissionList.Instance.GetObjective(10, out ObjectiveData closeCall);
@@ -241,6 +274,7 @@ public class RunTests : GameTest
 
         GameObject gondola = Place("obstacles/gondola");
         gondola.GetComponent<GondolaObstacle>().enabled = false;
+        gondola.transform.Find("Doorway").gameObject.SetActive(false);
         MoveOntoPlayer(gondola, 0f, 6f);
         Assert.False(gondolas.IsFinished);
         gondola.transform.position = new Vector3(0f, 6f, 100f);
@@ -266,6 +300,10 @@ public class RunTests : GameTest
         Assert.Equal("play", PlayState());
         Assert.True(RunData.distance > distance);
         Run("click Pause", "key Escape", "wait 0.5");
+        Assert.Equal("play", PlayState());
+        Run("key P", "wait 0.5");
+        Assert.Equal("pause", PlayState());
+        Run("key P", "wait 0.5");
         Assert.Equal("play", PlayState());
 
         string output = Run("click Pause", "click Quit", "wait 8", "show Distance");

@@ -6,13 +6,16 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Escape = 27
+        Escape = 27,
+        P = 112
     }
 
     public static class Input
     {
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+        // "Cancel" is bound to Escape, as in Unity's default input settings, and "Pause" to P, as in the project's.
+        static readonly Dictionary<string, KeyCode> buttons = new Dictionary<string, KeyCode> { { "Cancel", KeyCode.Escape }, { "Pause", KeyCode.P } };
 
         public static float GetAxis(string axisName)
         {
@@ -20,10 +23,9 @@ namespace UnityEngine
             return value;
         }
 
-        // "Cancel" is bound to Escape, as in Unity's default input settings.
         public static bool GetButtonDown(string buttonName)
         {
-            return buttonName == "Cancel" && keysDown.Contains(KeyCode.Escape);
+            return buttons.TryGetValue(buttonName, out KeyCode key) && keysDown.Contains(key);
         }
 
         public static bool GetKeyDown(KeyCode key)
