@@ -36,8 +36,9 @@ public static partial class Scenes
             Obstacle<GondolaObstacle>(go, "Gondola", Vector3.one * 4f, ("spawnCollectable", nut), ("offset", new Vector3(0f, -6f, 0f)));
             Build.Add<FlyThroughArea>(Trigger(go.transform, "FlyThrough", 0f, 0f, new Vector3(4f, 30f, 4f)), ("flyThroughType", FlyThroughType.Gondola));
             // the door in front of the hanging nut: it opens once the player is in its trigger, 30 ahead of it
-            GameObject door = Build.Object("Door", Build.Object("Doorway", go.transform).transform);
-            door.transform.parent.localPosition = new Vector3(0f, -6f, -2.5f);
+            Transform doorway = Build.Object("Doorway", go.transform).transform;
+            doorway.localPosition = new Vector3(0f, -6f, -2.5f);
+            GameObject door = Build.Object("Door", doorway);
             Obstacle<GondolaDoorObstacle>(door, "GondolaDoor", new Vector3(4f, 4f, 0.5f), ("targetAnimator", Animate(door, DoorController())));
             Box(door, new Vector3(6f, 6f, 30f), true).center = new Vector3(0f, 0f, -15f);
         }).GetComponent<GondolaObstacle>();
