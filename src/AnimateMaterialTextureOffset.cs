@@ -13,7 +13,9 @@ public class AnimateMaterialTextureOffset : MonoBehaviour {
 	
 	void Start(){
 		cachedRenderer = GetComponent<Renderer>();
-		cachedRenderer.materials[targetMaterial] = new Material(cachedRenderer.materials[targetMaterial]);
+		Material[] materials = cachedRenderer.materials;
+		materials[targetMaterial] = new Material(materials[targetMaterial]);
+		cachedRenderer.materials = materials;
 		currentOffset = cachedRenderer.materials[targetMaterial].GetTextureOffset(property);
 	}
 	

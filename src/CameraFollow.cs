@@ -27,7 +27,7 @@ public class CameraFollow : MonoBehaviour
     {
         if (null != target)
         {
-            offset = target.position - cachedTransform.position;
+            offset = cachedTransform.position - target.position;
         }
     }
 

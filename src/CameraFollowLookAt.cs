@@ -47,7 +47,7 @@ public class CameraFollowLookAt : MonoBehaviour
     {
         if (null != target)
         {
-            offset = target.position - cachedTransform.position;
+            offset = cachedTransform.position - target.position;
         }
     }
 

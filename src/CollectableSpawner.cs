@@ -316,7 +316,7 @@ public class CollectableSpawner : MonoBehaviour
                 for (int j = 0; j < collectables.size; j++)
                 {
                     var nut = collectables[j] as NutCollectable;
-                    if (null != nut && !nut.IsGolden && nut.IsTransmutable)
+                    if (null != nut && !nut.IsGolden && nut.IsTransmutable && nut.gameObject.activeSelf)
                     {
                         SpawnReplacement(nut, section, nut.AllowSpinning, nut.Scale);
                     }

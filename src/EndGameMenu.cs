@@ -108,7 +108,7 @@ public class EndGameMenu : MonoBehaviour
     #region Private Methods
     private IEnumerator AnimateEndGamePanel(List<MissionDisplay> missionDisplays)
     {
-        bool rewardWasAvailableOnOpen = true;
+        bool rewardWasAvailableOnOpen = WatchAdUtil.CanWatchRewardAd();
 
         yield return null;
 

@@ -87,6 +87,7 @@ public class GameEnvironmentManager : MonoBehaviour
                     previousSkybox = new Material(RenderSettings.skybox);
                 } else
                 {
+                    Destroy(previousSkybox);
                     previousSkybox = nextSkybox;
                 }
 
@@ -130,6 +131,7 @@ public class GameEnvironmentManager : MonoBehaviour
                     }
                     else
                     {
+                        Destroy(previousSkybox);
                         previousSkybox = nextSkybox;
                     }
 

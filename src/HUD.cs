@@ -84,10 +84,10 @@ public class HUD : MonoBehaviour
 
     public void Close(Action onHide = null)
     {
+        this.onHide = onHide;
+
         if (null != canvasFade)
         {
-            this.onHide = onHide;
-
             canvasFade.FadeOut(Hide);
             canvasFade.TargetFadeCanvasGroup.interactable = false;
         }

@@ -1,7 +1,7 @@
 /*
  * A polyline of points, stored in local or world space, with a cached total length used to sample
- * positions by fraction of length or by z coordinate. Interpolated samples are converted to world
- * space. The indexer and AddPoint() call Recalculate, but Remove and AddPoint(Vector3) do not.
+ * positions by fraction of length or by z coordinate. Samples, the end points included, are
+ * converted to world space. The indexer and AddPoint() call Recalculate, but Remove and AddPoint(Vector3) do not.
  * Callers must therefore call Recalculate after those two before using Length or GetPosition.
  * SetNextTarget fills the target fields with a random value for other code to read.
  */
@@ -191,12 +191,12 @@ public class LinearPath : MonoBehaviour
     {
         if (zPos <= StartPoint.z)
         {
-            return StartPoint;
+            return ConvertToWorld(StartPoint);
         }
 
         if (zPos >= EndPoint.z)
         {
-            return EndPoint;
+            return ConvertToWorld(EndPoint);
         }
 
         Vector3 p0, p1;
@@ -234,12 +234,12 @@ public class LinearPath : MonoBehaviour
     {
         if (t <= 0)
         {
-            return StartPoint;
+            return ConvertToWorld(StartPoint);
         }
 
         if (t >= 1)
         {
-            return EndPoint;
+            return ConvertToWorld(EndPoint);
         }
 
         Vector3 p0, p1;

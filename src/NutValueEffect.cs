@@ -43,7 +43,7 @@ public class NutValueEffect : MonoBehaviour
         iTween.ValueTo(gameObject,
             iTween.Hash(
                 "from", transform.localPosition,
-                "to", transform.InverseTransformPoint(Singleton<GameScene>.Instance.Hud.NutsTextTransform.position),
+                "to", transform.parent.InverseTransformPoint(Singleton<GameScene>.Instance.Hud.NutsTextTransform.position),
                 "time", tweenTime,
                 "easetype", tweenEasing,
                 "onupdate", "UpdatePosition",

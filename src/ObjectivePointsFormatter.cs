@@ -8,8 +8,8 @@ public static class ObjectivePointsFormatter {
 				return TextUtil.GetDistanceString(points);
 			case ObjectivePointsDisplayType.Time:
 				TimeSpan ts = TimeSpan.FromSeconds(points);
-				if (ts.Hours > 0) {
-					return string.Format("{0:D2}:{1:D2}:{2:D2}", ts.Hours, ts.Minutes, ts.Seconds);
+				if (ts.TotalHours >= 1) {
+					return string.Format("{0:D2}:{1:D2}:{2:D2}", (int)ts.TotalHours, ts.Minutes, ts.Seconds);
 				} else {
 					return string.Format("{0:D2}:{1:D2}", ts.Minutes, ts.Seconds);
 				}

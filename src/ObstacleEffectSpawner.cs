@@ -15,6 +15,8 @@ public class ObstacleEffectSpawner : ObstacleMessage
         {
             var spawnObj = Singleton<GameObjectPool>.Instance.Load(prefab);
             Transform parent = parentToPlayer ? playerEntity.CachedTransform : this.transform;
+            if (parentToPlayer)
+                spawnObj.transform.SetParent(parent, false);
             spawnObj.transform.position = parent.position + positionOffset;
         }
     }

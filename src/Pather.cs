@@ -207,7 +207,7 @@ public class Pather : MonoBehaviour
                     pathB = availablePaths[idxB];
                 } while (pathA == pathB);
 
-                if (pathB.ended)
+                if (!pathB.ended)
                 {
                     break;
                 }

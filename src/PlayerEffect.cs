@@ -1,7 +1,7 @@
 /*
  * Base for effects played on the player. RequireComponent makes sure the object has a
  * PlayerEntity. OnValidate, which Unity calls in the editor, caches that component from the same
- * object. Subclasses implement Play.
+ * object in a serialized field, so a built game keeps it. Subclasses implement Play.
  */
 using UnityEngine;
 
@@ -14,6 +14,7 @@ public abstract class PlayerEffect : MonoBehaviour
 		get => isDeathEffect;
 	}
 
+	[SerializeField] [HideInInspector]
 	protected PlayerEntity playerEntity;
 	public PlayerEntity PlayerEntity
 	{

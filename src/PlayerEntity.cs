@@ -195,8 +195,11 @@ public class PlayerEntity : Entity
             return false;
 
         Debug.Log("Player collision occurred:");
-        Debug.Log("Character: " + collisionData.contacts[0].otherCollider.gameObject.name, collisionData.contacts[0].otherCollider.gameObject);
-        Debug.Log("Obstacle: " + collisionData.contacts[0].thisCollider.gameObject.name, collisionData.contacts[0].thisCollider.gameObject);
+        if (null != collisionData)
+        {
+            Debug.Log("Character: " + collisionData.contacts[0].otherCollider.gameObject.name, collisionData.contacts[0].otherCollider.gameObject);
+            Debug.Log("Obstacle: " + collisionData.contacts[0].thisCollider.gameObject.name, collisionData.contacts[0].thisCollider.gameObject);
+        }
 
         CurrentHealth -= amount;
 
@@ -393,7 +396,7 @@ public class PlayerEntity : Entity
             float speed = forwardSpeedCurve.Evaluate(localTime + time);
             if (speed > remaining)
             {
-                localTime += (remaining / speed);
+                localTime += (remaining / speed) - 1f;
                 remaining = -1f;
             }
             else

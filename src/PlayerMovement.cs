@@ -68,11 +68,10 @@ public class PlayerMovement : MonoBehaviour
 	{
 		Vector3 tm = cachedTransform.position;
 
+		// HorizontalSpeed already carries the slow-time and spider web effects, and x is then
+		// clamped to half the level width on each side, e.g. Area.x 10 keeps x within -5 to 5.
 		float speed = playerEntity.HorizontalSpeed;
-		float slowMult = ( null == playerEntity.SlowTimeEffect ? 1.0f : playerEntity.SlowTimeEffect.HorizontalSpeed );
-		// Speed is scaled by the slow-time effect when one is present, and x is then clamped to
-		// half the level width on each side, e.g. Area.x 10 keeps x within -5 to 5.
-		tm.x += slowMult * speed * horizontal * Time.deltaTime;	
+		tm.x += speed * horizontal * Time.deltaTime;	
 
 		float halfArea = gameLevelManager.Area.x * 0.5f;
 		tm.x = Mathf.Clamp(tm.x, -halfArea, halfArea);

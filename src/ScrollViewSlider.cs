@@ -59,10 +59,11 @@ public class ScrollViewSlider : MonoBehaviour
                 contentWidth = scrollRect.content.sizeDelta.x;
 
                 // The left arrow shows while the content offset is more than arrowPadding from
-                // zero. The right arrow shows while the offset is less than the content width
-                // minus arrowPadding. Abs makes either sign of the anchored x count the same way.
+                // zero. The right arrow shows while the offset is less than the furthest it can
+                // scroll (content width less viewport width) minus arrowPadding. Abs makes either
+                // sign of the anchored x count the same way.
                 SetArrow(leftArrow, (arrowPadding < contentPosition));
-                SetArrow(rightArrow, (contentWidth - arrowPadding > contentPosition));
+                SetArrow(rightArrow, (contentWidth - scrollRect.viewport.sizeDelta.x - arrowPadding > contentPosition));
             }
         }
 	}

@@ -167,6 +167,7 @@ public class SlideButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 	private void OnEnable()
     {
         targetOffsets.Clear();
+        UpdateOffsetValue();
         if (!CrossPlatformInputManager.AxisExists(axis))
         {
             // we don't have an axis called this in UnityInputManager, so make a new one

@@ -64,16 +64,21 @@ public class Spline : MonoBehaviour
 	}
 	public void AddPoint(Vector3 point){
 		points.Add (point);
+		RecalculateControlPoints ();
 	}
 	public void Expand(int amount){
-		points.Add (EndPoint);
+		for (int i = 0; i < amount; i++) {
+			points.Add (EndPoint);
+		}
 		RecalculateControlPoints ();
 	}
 	public void InsertPoint(int idx, Vector3 point){
 		points.Insert (idx, point);
+		RecalculateControlPoints ();
 	}
 	public void DeletePoint(int idx){
 		points.RemoveAt (idx);
+		RecalculateControlPoints ();
 	}
 	public Vector3 GetPosition(float t){
 		t = Mathf.Clamp01 (t);
@@ -92,6 +97,10 @@ public class Spline : MonoBehaviour
 		dir = (next - pos).normalized;
 	}
 	void RecalculateControlPoints(){
+		if (points.Count == 0) {
+			Clear ();
+			return;
+		}
 		controlPoints = SplineUtil.ControlPointGenerator(points.ToArray());
 		length = SplineUtil.PathLength(points.ToArray(), controlPoints);
 	}

@@ -41,8 +41,10 @@ public class StoreItemAdDisplay : BaseStoreItemDisplay {
 	}
 
 	private IEnumerator RecheckAd(){
-		yield return new WaitForSeconds(1f);
-		button.interactable = WatchAdUtil.CanWatchRewardAd();
+		while(!button.interactable){
+			yield return new WaitForSeconds(1f);
+			button.interactable = WatchAdUtil.CanWatchRewardAd();
+		}
 	}
 
 	public override void OnClick(){

@@ -12,7 +12,7 @@ public class UnscaledTimeParticleSystem : MonoBehaviour{
 	// Update is called once per frame
 	void Update () {
 		if(Time.timeScale < 0.01f){
-			ps.Simulate(Time.unscaledTime);
+			ps.Simulate(Time.unscaledDeltaTime, true, false);
 		}
 	}
 

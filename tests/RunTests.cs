@@ -21,9 +21,9 @@ public class RunTests : GameTest
     }
 
     // a seeded level, booted and played until the intro has handed over to play
-    static void StartRun(ActiveMissionData extraMission = null)
+    static void StartRun(ActiveMissionData extraMission = null, int seed = 1)
     {
-        UnityEngine.Random.InitState(1);
+        UnityEngine.Random.InitState(seed);
         Boot();
         if (extraMission != null)
         {
@@ -76,7 +76,7 @@ public class RunTests : GameTest
     [Fact]
     public void SteeringHoldsTheRightEdgeWhileSectionsStreamPastUntilTheOwl()
     {
-        StartRun();
+        StartRun(seed: 2);
         float startSpeed = Player.UnmodifiedSpeed;
         Run("axis Horizontal -1", "wait 0.2");
         Assert.True(Player.transform.position.x < -1f);

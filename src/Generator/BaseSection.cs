@@ -342,7 +342,7 @@ public abstract class BaseSection : MonoBehaviour
 	{
 		if(PhysicsUtil.SphereSphereIntersect(stationaryPosition, stationaryRadius, moveablePosition, moveableRadius))
 		{
-			Vector3 diffPos = (stationaryPosition - moveablePosition).normalized;
+			Vector3 diffPos = (moveablePosition - stationaryPosition).normalized;
 			if(diffPos.sqrMagnitude < 0.1f)
 			{
 				diffPos = Random.insideUnitSphere;

@@ -43,7 +43,7 @@ namespace ObleDor.Audio
 		{
 			for(int i = 0, count = defaultWeights.Length; i < count; ++i)
 			{
-				currentWeights[i] = nextWeights[i];
+				nextWeights[i] = currentWeights[i];
 			}
 		}
 		

@@ -116,7 +116,8 @@ namespace ObleDor.Audio
 
         /// <summary>
         /// Instant swap with no fade. A null asset is ignored rather than stopping playback, and
-        /// any fade, pitch or volume coroutine on this component is cancelled before the switch.
+        /// any fade, pitch or volume coroutine on this component is cancelled, and the outgoing side
+        /// of a cross-fade silenced, before the switch.
         /// </summary>
         public void SwapAudio(AudioAsset nextAudio)
         {
@@ -127,6 +128,7 @@ namespace ObleDor.Audio
 
             //Done with coroutine handling here
             StopAllCoroutines();
+            fadeSource.Stop();
 
             // Clip, loop and pitch come from the asset, but the source keeps whatever volume it
             // had.
@@ -177,6 +179,7 @@ namespace ObleDor.Audio
             {
                 StopCoroutine(currentFadeRoutine);
                 currentFadeRoutine = null;
+                fadeSource.Stop();
             }
 
             if (null != volumeFadeRoutine)
@@ -302,15 +305,15 @@ namespace ObleDor.Audio
         }
 
         /// <summary>
-        /// Resets the volume to the current asset's defaultVolume, or to 1 with no asset. It does
-        /// nothing before Init.
+        /// Sets the volume to channelVolume times the current asset's defaultVolume (or times 1 with
+        /// no asset). It does nothing before Init.
         /// </summary>
         public void SetVolume(float channelVolume)
         {
             if (null != audioSource)
             {
                 var audioVolume = null != currentAudioAsset ? currentAudioAsset.defaultVolume : 1f;
-                audioSource.volume = audioVolume;
+                audioSource.volume = audioVolume * channelVolume;
             }
         }
 

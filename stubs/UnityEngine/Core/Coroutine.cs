@@ -169,6 +169,13 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
 
+        public event System.Action<AsyncOperation> completed;
+
+        internal void Complete()
+        {
+            isDone = true;
+            completed?.Invoke(this);
+        }
     }
 
     public static class Time

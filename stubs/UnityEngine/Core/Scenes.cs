@@ -210,7 +210,7 @@ namespace UnityEngine.SceneManagement
                     SetActiveScene(scene);
                 }
                 Lifecycle.WakeAll(created);
-                load.operation.isDone = true;
+                load.operation.Complete();
             }
         }
     }

@@ -28,12 +28,12 @@ namespace UnityEngine
             return false;
         }
 
-        // Restarts the system as if t seconds had already passed.
+        // Restarts the system as if t seconds had already passed, or without restart moves it on by t.
         public void Simulate(float t, bool withChildren = true, bool restart = true)
         {
             foreach (ParticleSystem system in Systems(withChildren))
             {
-                system.startTime = Time.time - t;
+                system.startTime = (restart ? Time.time : system.startTime) - t;
             }
         }
 

@@ -109,7 +109,7 @@ namespace ObleDor.Core.Data
         public static void DebugOutput(string[,] data)
         {
             var sb = new StringBuilder();
-            var height = data.GetUpperBound(1);
+            var height = data.GetLength(1);
             var width = data.GetUpperBound(0);
             for (int y = 0; y < height; y++)
             {
@@ -131,7 +131,7 @@ namespace ObleDor.Core.Data
         /// </summary>
         public static int FindHeaderIndex(string[,] data, string[] header)
         {
-            var height = data.GetUpperBound(1);
+            var height = data.GetLength(1);
             var width = data.GetUpperBound(0);
 
             if (width != header.Length)
@@ -145,7 +145,7 @@ namespace ObleDor.Core.Data
                 var isMatch = true;
                 for (int x = 0; x < width; x++)
                 {
-                    if (!data[x, y].Equals(header[x]))
+                    if (data[x, y] != header[x])
                     {
                         isMatch = false;
                         break;

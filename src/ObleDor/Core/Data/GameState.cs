@@ -42,6 +42,10 @@ namespace ObleDor.Core.Data
             {
                 SceneManager.UnloadSceneAsync(Scene.Value);
             }
+            else if (null != LoadingOperation)
+            {
+                LoadingOperation.completed += operation => SceneManager.UnloadSceneAsync(sceneName);
+            }
             Scene = null;
             SceneLoaded = false;
             LoadingOperation = null;
