@@ -1,7 +1,8 @@
 /*
  * A polyline of points, stored in local or world space, with a cached total length used to sample
  * positions by fraction of length or by z coordinate. Samples, the end points included, are
- * converted to world space. The indexer and AddPoint() call Recalculate, but Remove and AddPoint(Vector3) do not.
+ * converted to world space. The indexer and AddPoint() call Recalculate, but Remove and
+ * AddPoint(Vector3) do not.
  * Callers must therefore call Recalculate after those two before using Length or GetPosition.
  * SetNextTarget fills the target fields with a random value for other code to read.
  */

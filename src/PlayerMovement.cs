@@ -68,9 +68,9 @@ public class PlayerMovement : MonoBehaviour
 	{
 		Vector3 tm = cachedTransform.position;
 
+		float speed = playerEntity.HorizontalSpeed;
 		// HorizontalSpeed already carries the slow-time and spider web effects, and x is then
 		// clamped to half the level width on each side, e.g. Area.x 10 keeps x within -5 to 5.
-		float speed = playerEntity.HorizontalSpeed;
 		tm.x += speed * horizontal * Time.deltaTime;	
 
 		float halfArea = gameLevelManager.Area.x * 0.5f;

@@ -91,6 +91,21 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void AStateLeftBeforeItsSceneHasLoadedHasItUnloadedOnceLoaded()
+    {
+        Host.AddScene("Extra", () => Build.Object("Loaded"));
+        GameObject go = Build.Object("States");
+        Build.Add<MainMenuGameState>(Build.Object("Extra", go.transform), ("stateName", "extra"), ("sceneName", "Extra"));
+        Build.Add<MainMenuGameState>(Build.Object("Plain", go.transform), ("stateName", "plain"));
+        StateController states = Build.Add<StateController>(go, ("loadStateOnStart", false));
+        states.LoadState("extra");
+        states.LoadState("plain");
+        Program.Wait(0.1f);
+        Assert.False(SceneManager.GetSceneByName("Extra").IsValid());
+        Assert.Null(GameObject.Find("Loaded"));
+    }
+
+    [Fact]
     public void SettingsKeepVolumesAcrossARestartAndToggleVrSignOutAndGoBack()
     {
         Boot();

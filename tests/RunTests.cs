@@ -87,12 +87,84 @@ public class RunTests : GameTest
         Assert.Equal(12f, Player.transform.position.x);
         Assert.Contains("Distance: " + TextUtil.GetDistanceString(RunData.distance) + "\n", output);
         Assert.True(Player.UnmodifiedSpeed > startSpeed + 5f);
+        Assert.Equal(0.5f, Player.TimeToCoverDistance(Player.DistanceCovered(0.5f)), 3);
         Assert.Contains("Open door: 1", output);
 
         output = Run("wait 30");
         Assert.Contains("Setting skybox to WoodsSky", output);
         Assert.Contains("Obstacle: owl(Clone)", output);
         Assert.Contains("death=Owl", output);
+    }
+
+    [Fact]
+    public void CamerasKeepTheOffsetTheyAreSetAtAndPathsGiveWorldPointsOfTheirCurrentPoints()
+    {
+        Transform target = Build.Object("Target").transform;
+        CameraFollow follow = Build.Add<CameraFollow>(Build.Object("Camera"), ("target", target));
+        CameraFollowLookAt lookAt = Build.Add<CameraFollowLookAt>(Build.Object("LookAt"), ("target", target));
+        follow.transform.position = lookAt.transform.position = new Vector3(0f, 5f, -10f);
+        follow.SetOffset();
+        lookAt.SetOffset();
+        Program.Wait(1f);
+        Assert.Equal(new Vector3(0f, 5f, -10f), follow.transform.position);
+        Assert.Equal(new Vector3(0f, 5f, -10f), lookAt.transform.position);
+
+        // a path kept in its own space on a moved object: its ends are world points, as its inside is
+        LinearPath path = Build.Object("Path").AddComponent<LinearPath>();
+        path.transform.position = new Vector3(5f, 0f, 0f);
+        path.AddPoint(Vector3.zero);
+        path.AddPoint(new Vector3(0f, 0f, 10f));
+        path.Recalculate();
+        Assert.Equal(new Vector3(5f, 0f, 5f), path.GetPointOnZ(5f));
+        Assert.Equal(new Vector3(5f, 0f, 0f), path.GetPointOnZ(-1f));
+        Assert.Equal(new Vector3(5f, 0f, 10f), path.GetPosition(1f));
+
+        Spline spline = Build.Add<Spline>(Build.Object("Spline"), ("points", new System.Collections.Generic.List<Vector3>()));
+        spline.AddPoint(Vector3.zero);
+        spline.AddPoint(new Vector3(0f, 0f, 10f));
+        Assert.Equal(10f, spline.Length, 3);
+        spline.InsertPoint(1, new Vector3(0f, 0f, 4f));
+        spline.DeletePoint(2);
+        Assert.Equal(new Vector3(0f, 0f, 4f), spline.GetPosition(1f));
+        spline.Expand(2);
+        Assert.Equal(4, spline.Count);
+        spline.Clear();
+        spline.Space = Space.World;
+        Assert.Equal(0f, spline.Length);
+    }
+
+    static AudioAsset Track()
+    {
+        return Build.Set(ScriptableObject.CreateInstance<AudioAsset>(), ("audioClip", new AudioClip()), ("loop", true), ("defaultVolume", 0.5f));
+    }
+
+    [Fact]
+    public void AmbienceCrossFadesAndAStopOrAnInstantSwapLeavesNoOldTrackPlaying()
+    {
+        SingularAudioChannel channel = Build.Add<SingularAudioChannel>(Build.Object("Ambience"), ("audioType", AudioType.Ambient));
+        channel.Init(null);
+        AudioSource[] sources = channel.GetComponents<AudioSource>();
+        AudioAsset wind = Track(), birds = Track();
+        foreach (bool stop in new[] { true, false })
+        {
+            channel.SwapAudio(wind, 1f, 1f, true);
+            Program.Wait(1.5f);
+            channel.SwapAudio(birds, 1f, 1f, true);
+            Program.Wait(0.3f);
+            Assert.All(sources, s => Assert.True(s.isPlaying));
+            if (stop)
+            {
+                channel.Stop();
+                Assert.All(sources, s => Assert.False(s.isPlaying));
+            }
+            else
+            {
+                channel.SwapAudio(wind);
+                AudioSource playing = Assert.Single(sources, s => s.isPlaying);
+                channel.SetVolume(0.5f);
+                Assert.Equal(0.25f, playing.volume);
+            }
+        }
     }
 
     [Fact]
@@ -140,9 +212,17 @@ public class RunTests : GameTest
         GameScene.Instance.GivePlayerEffect(EffectNames.MidasNutEffect);
         Program.Wait(0.05f);
         Assert.Equal(0, Count(n => n.IsTransmutable && !n.IsGolden));
-        Assert.True(Count(n => n.isReplacement) > 0);
+        int replaced = Count(n => n.isReplacement);
+        Assert.True(replaced > 0);
+        GameScene.Instance.GameLevelManager.CollectableSpawner.ReplaceNuts(Resources.Load<GameObject>("nuts/midas").GetComponent<NutCollectable>(), -1f);
+        Assert.Equal(replaced, Count(n => n.isReplacement));
         Program.Wait(5f);
         Assert.Equal(0, Count(n => n.isReplacement));
+
+        // a new item that overlaps a section's nut is pushed out on its own side
+        Generator.StaticSection section = Build.Add<Generator.StaticSection>(Build.Object("Section"));
+        section.AddCollectable(nut.GetComponent<NutCollectable>(), false);
+        Assert.True(section.PreventCollision(nut.transform.position + new Vector3(0f, 0.5f, 0f), 0.5f, true).y > nut.transform.position.y);
     }
 
     [Fact]
@@ -217,6 +297,10 @@ public class RunTests : GameTest
         Program.Wait(2f);
         Assert.False(Player.IsInvulnerable);
         Assert.Equal("play", PlayState());
+        GameScene.Instance.GivePlayerEffect(EffectNames.CrashHelmet);
+        Assert.False(Player.Damage(1, null, null, "Tree"));
+        Assert.Equal(1, Player.CurrentHealth);
+        Program.Wait(2f);
 
         MoveOntoPlayer(Place("obstacles/tree"));
         Assert.Equal(0, Player.CurrentHealth);

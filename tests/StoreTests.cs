@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.UI;
 using Xunit;
 
 public class StoreTests : GameTest
@@ -121,5 +122,25 @@ public class StoreTests : GameTest
         Assert.Contains("Nuts: " + 2 * runNuts, shown);
         Assert.Contains("Doubled: x2", shown);
         Assert.Equal(2 * runNuts, GameManager.Instance.PlayerData.Nuts);
+    }
+
+    [Fact]
+    public void ScrollArrowsShowOnlyWhileMoreItemsLieThatWay()
+    {
+        ScrollRect scroll = new GameObject("Scroll").AddComponent<ScrollRect>();
+        scroll.content = (RectTransform)new GameObject("Content", typeof(RectTransform)).transform;
+        scroll.viewport = (RectTransform)new GameObject("Viewport", typeof(RectTransform)).transform;
+        scroll.content.sizeDelta = new Vector2(300f, 100f);
+        GameObject left = new GameObject("Left"), right = new GameObject("Right"), bar = new GameObject("Bar");
+        bar.AddComponent<Slider>();
+        Build.Add<ScrollViewSlider>(bar, ("scrollRect", scroll), ("leftArrow", left), ("rightArrow", right));
+        Program.Wait(0.05f);
+        Assert.False(left.activeSelf);
+        Assert.True(right.activeSelf);
+
+        scroll.horizontalNormalizedPosition = 1f;
+        Program.Wait(0.05f);
+        Assert.True(left.activeSelf);
+        Assert.False(right.activeSelf);
     }
 }
