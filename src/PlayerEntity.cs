@@ -396,6 +396,7 @@ public class PlayerEntity : Entity
             float speed = forwardSpeedCurve.Evaluate(localTime + time);
             if (speed > remaining)
             {
+                // this second is flown only in part: its fraction stands in for the whole second counted above
                 localTime += (remaining / speed) - 1f;
                 remaining = -1f;
             }
