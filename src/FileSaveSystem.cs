@@ -24,7 +24,7 @@ public class FileSaveSystem : SaveSystem
 
 		if (FileIO.GetTextFromFile(GetPath(), out jsonData))
 		{
-			LoadSucess(jsonData);
+			LoadSuccess(jsonData);
 		}
 		else
 		{
@@ -41,6 +41,6 @@ public class FileSaveSystem : SaveSystem
 	protected override void DoDelete()
 	{
 		FileIO.DeleteFile(GetPath());
-		DeleteSuccss(true);
+		DeleteFinished(true);
 	}
 }

@@ -101,7 +101,7 @@ public class GPGSaveSystem : SaveSystem
         {
             // Passes the raw bytes on, and the base class converts them to a string for any string
             // callback.
-            LoadSucess(data);
+            LoadSuccess(data);
         }
         else
         {
@@ -161,7 +161,7 @@ public class GPGSaveSystem : SaveSystem
     {
         if (metaData == null)
         {
-            DeleteSuccss(false);
+            DeleteFinished(false);
             return;
         }
 
@@ -178,7 +178,7 @@ public class GPGSaveSystem : SaveSystem
     private void DeleteAfterOpen(bool success)
     {
         if (success)_Delete();
-        else DeleteSuccss(false);
+        else DeleteFinished(false);
     }
 
     private void _Delete()
@@ -187,6 +187,6 @@ public class GPGSaveSystem : SaveSystem
         // The result of the delete is not awaited, so success is reported as soon as the request
         // has been made.
         savedGameClient.Delete(metaData);
-        DeleteSuccss(true);
+        DeleteFinished(true);
     }
 }

@@ -196,7 +196,7 @@ public class GameManager : Singleton<GameManager>
             yield return null;
         }
         Debug.Log("socialLoaded");
-        InitSaveSytems();
+        InitSaveSystems();
 
         // Wait for save systems.
         while (!saveSystemsReady)
@@ -389,7 +389,7 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
-    public void InitSaveSytems()
+    public void InitSaveSystems()
     {
         MasterSaveSystem.Instance.Setup(playerDataFileName, SaveSystemReady);
     }

@@ -51,7 +51,7 @@ public class MasterSaveSystem
 
     public void Save(string fileName, string jsonData, double playTime, Action<bool> saveCallback)
     {
-        // Encodes the text as UTF-8 so that the UTF-8 decoding in SaveSystem.LoadSucess gives back
+        // Encodes the text as UTF-8 so that the UTF-8 decoding in SaveSystem.LoadSuccess gives back
         // the same string.
         byte[] bytes = System.Text.UTF8Encoding.UTF8.GetBytes(jsonData);
         Save(fileName, bytes, playTime, saveCallback);

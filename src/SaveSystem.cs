@@ -1,7 +1,7 @@
 /*
  * Base class for save backends. Each public method stores the caller's callback and then calls the
- * matching Do method. The subclass later reports through SetupFinished, SaveFinished, LoadSucess
- * or LoadFailed, or DeleteSuccss, each of which calls the stored callback once and then clears it.
+ * matching Do method. The subclass later reports through SetupFinished, SaveFinished, LoadSuccess
+ * or LoadFailed, or DeleteFinished, each of which calls the stored callback once and then clears it.
  * Each operation holds only one pending callback, so starting the same operation again before it
  * finishes replaces the earlier caller's callback.
  */
@@ -98,7 +98,7 @@ public abstract class SaveSystem
 		}
 	}
 
-	protected void LoadSucess(byte[] data)
+	protected void LoadSuccess(byte[] data)
 	{
 		if (null != loadByteCallback)
 		{
@@ -120,7 +120,7 @@ public abstract class SaveSystem
 	/// Used by backends that read text directly. It converts the text to UTF-8 bytes only when a
 	/// byte callback is waiting.
 	/// </summary>
-	protected void LoadSucess(string jsonData)
+	protected void LoadSuccess(string jsonData)
     {
         if (null != loadByteCallback)
         {
@@ -135,7 +135,7 @@ public abstract class SaveSystem
         }
     }
 
-	protected void DeleteSuccss(bool success)
+	protected void DeleteFinished(bool success)
 	{
 		if (null != deleteCallback)
 		{
