@@ -32,7 +32,7 @@ public abstract class Collectable : MonoBehaviour {
 		}
 	}
 
-	public float Raidus { get { return raidus; } }
+	public float Radius { get { return raidus; } }
 	public Transform CachedTransform { get { return cachedTransform; } }
 
 	void OnValidate() {

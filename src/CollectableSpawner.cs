@@ -290,7 +290,7 @@ public class CollectableSpawner : MonoBehaviour
             Collectable collectableFromPool = Singleton<GameObjectPool>.Instance.Load(prefab);
             if (preventCollision)
             {
-                position = section.PreventCollision(position, collectableFromPool.Raidus, true);
+                position = section.PreventCollision(position, collectableFromPool.Radius, true);
             }
             collectableFromPool.FallingAllowed = section.AllowFallingCollectables;
             collectableFromPool.CachedTransform.position = position;

@@ -20,9 +20,9 @@ public class CrashHelmetEffect : GamePlayEffect
     {
         if (mod is CrashHelmetEffectMod)
         {
-            CrashHelmetEffectMod crashHelmeteMod = (mod as CrashHelmetEffectMod);
+            CrashHelmetEffectMod crashHelmetMod = (mod as CrashHelmetEffectMod);
 
-            maxHealth += crashHelmeteMod.AdditionalMaxHealth;
+            maxHealth += crashHelmetMod.AdditionalMaxHealth;
         }
     }
 }

@@ -453,7 +453,7 @@ public class GameLevelManager : MonoBehaviour
     public void FinishLevelEvent()
     {
         currentLevelEvent = null;
-        levelEventNextAvailableDistance = distanceCalculated + currentTheme.LevelEventDistancDelay;
+        levelEventNextAvailableDistance = distanceCalculated + currentTheme.LevelEventDistanceDelay;
 
         // Push the global cool down W/ if needed
         if (distanceCalculated + globalCoolDownDistance > nextThemeTransition)

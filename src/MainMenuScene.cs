@@ -154,20 +154,20 @@ public class MainMenuScene : Singleton<MainMenuScene>
 
     public void PlayButtonClicked()
     {
-        bool isDisabled = false;
+        bool isEnabled = false;
         switch (currentState)
         {
             case MainMenuStateType.Default:
-                isDisabled = !mainMenuUiState.Disabled;
+                isEnabled = !mainMenuUiState.Disabled;
                 break;
             case MainMenuStateType.EndGame:
-                isDisabled = !endGameMenu.Disabled;
+                isEnabled = !endGameMenu.Disabled;
                 break;
             default:
                 break;
         }
 
-        if (!isDisabled)
+        if (!isEnabled)
             return;
 
         switch (currentState)

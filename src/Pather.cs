@@ -149,9 +149,9 @@ public class Pather : MonoBehaviour
 
     private float GetNextX(float x)
     {
-        float hlfX = size.x * 0.5f;
-        float minX = Mathf.Max(-hlfX, x - maxPathTravel);
-        float maxX = Mathf.Min(hlfX, x + maxPathTravel);
+        float halfX = size.x * 0.5f;
+        float minX = Mathf.Max(-halfX, x - maxPathTravel);
+        float maxX = Mathf.Min(halfX, x + maxPathTravel);
         return UnityEngine.Random.Range(minX, maxX);
     }
 

@@ -107,19 +107,19 @@ public class PoisonEffect : GamePlayEffect {
     }
 
     private void DesickenTheSlope(float lerp) {
-        float origionalSlope;
-        float origionalCurve;
-        float origionalCurveModifier;
-        gameLevelManager.GetDistortion(out origionalSlope, out origionalCurve, out origionalCurveModifier);
+        float originalSlope;
+        float originalCurve;
+        float originalCurveModifier;
+        gameLevelManager.GetDistortion(out originalSlope, out originalCurve, out originalCurveModifier);
 
 
         float slopeAmount = Mathf.Lerp(sickenMinimumCurve.slope, sickenMaximumCurve.slope, sickenAmount);
         float curveAmount = Mathf.Lerp(sickenMinimumCurve.curve, sickenMaximumCurve.curve, sickenAmount);
         float curveModifier = Mathf.Lerp(sickenMinimumCurve.curveModifier, sickenMaximumCurve.curveModifier, sickenAmount);
 
-        slopeAmount = Mathf.Lerp(slopeAmount, origionalSlope, lerp);
-        curveAmount = Mathf.Lerp(curveAmount, origionalCurve, lerp);
-        curveModifier = Mathf.Lerp(curveModifier, origionalCurveModifier, lerp);
+        slopeAmount = Mathf.Lerp(slopeAmount, originalSlope, lerp);
+        curveAmount = Mathf.Lerp(curveAmount, originalCurve, lerp);
+        curveModifier = Mathf.Lerp(curveModifier, originalCurveModifier, lerp);
 
 
         gameLevelManager.ApplyGroundSlope(slopeAmount, curveAmount, curveModifier);

@@ -331,7 +331,7 @@ public abstract class BaseSection : MonoBehaviour
 			for(int i = 0; i < collectables.size; ++i)
 			{
 				Collectable collectable = collectables[i];
-				newPosition = HandleCollision(collectable.CachedTransform.position, collectable.Raidus, newPosition, radius);
+				newPosition = HandleCollision(collectable.CachedTransform.position, collectable.Radius, newPosition, radius);
 			}
 		}
 

@@ -72,7 +72,7 @@ namespace Generator
 
 		[SerializeField]
 		private float levelEventDistancDelay = 500f;
-		public float LevelEventDistancDelay{ get { return levelEventDistancDelay; } }
+		public float LevelEventDistanceDelay{ get { return levelEventDistancDelay; } }
 
 		[SerializeField]
 		private LevelEvent[] levelEvents;

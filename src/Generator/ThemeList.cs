@@ -66,19 +66,18 @@ namespace Generator
 					return connections[0];
 				}
 
-				// The local totalWeight below shadows the field and is the running sum. The first
-				// index whose sum passes the draw wins, so with -2,151,151 draws 0 to 148 pick
-				// index 1.
+				// runningWeight is the running sum. The first index whose sum passes the draw wins,
+				// so with -2,151,151 draws 0 to 148 pick index 1.
 				int randomWeight = Random.Range(0, this.totalWeight);
 
 				int retIdx = -1;
-				int totalWeight = 0;
+				int runningWeight = 0;
 				for (int i = 0; i < weights.Length; ++i )
 				{
-					totalWeight += weights[i];
+					runningWeight += weights[i];
 
 					if (-1 == retIdx &&
-						randomWeight < totalWeight)
+						randomWeight < runningWeight)
 					{
 						retIdx = i;
 						weights[i] -= weightLoss;
