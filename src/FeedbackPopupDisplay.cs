@@ -106,9 +106,9 @@ public class FeedbackPopupDisplay : MonoBehaviour
         }
     }
 
-    private void OnCompleteMission(MissionCompleteEvent missionData)
+    private void OnCompleteMission(MissionCompleteEvent ev)
     {
-        QueuePopup("Finished Mission", missionData.missionData.title);
+        QueuePopup("Finished Mission", ev.missionData.title);
     }
 
     private void OnFeedbackDisplayEvent(FeedbackDisplayEvent ev)

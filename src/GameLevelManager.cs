@@ -525,8 +525,8 @@ public class GameLevelManager : MonoBehaviour
     {
         if (distortionEnabled) { return 0; }
 
-        float l = Mathf.InverseLerp(zMin, zMax, zPos);
-        return Mathf.Lerp(yMax, yMin, l);
+        float lerp = Mathf.InverseLerp(zMin, zMax, zPos);
+        return Mathf.Lerp(yMax, yMin, lerp);
     }
 
     private void ApplyDistortion(float groundSlope, float groundCurve, float curveModifier)

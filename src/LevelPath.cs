@@ -89,16 +89,16 @@ public class LevelPath : MonoBehaviour
         horizontalSpeed = playerEntity.Locked ? 0f : playerEntity.HorizontalSpeed * horizontalSpeedPercent;
         float moveDistance = forwardSpeed * Time.deltaTime;
         Vector3 delta = new Vector3(0f, 0f, -moveDistance);
-        float lb = cachedTransform.position.x - HalfSizeX;
-        float rb = lb + this.pathWidth;
+        float leftBound = cachedTransform.position.x - HalfSizeX;
+        float rightBound = leftBound + this.pathWidth;
         for (int i = 0; i < this.paths.Length; i++)
         {
             var path = this.paths[i];
             path.Move(delta);
             CleanUp(path);
-            Calculate(path, lb, rb);
-            lb += pathWidth + pathSeparation;
-            rb = lb + pathWidth;
+            Calculate(path, leftBound, rightBound);
+            leftBound += pathWidth + pathSeparation;
+            rightBound = leftBound + pathWidth;
         }
     }
 

@@ -56,10 +56,10 @@ public class MainMenuUiState : UIState
         }
     }
     
-    private IEnumerator transition(string transition)
+    private IEnumerator transition(string stateName)
     {
         yield return new WaitForSeconds(transitionDelay);
-        StateController.LoadState(transition);
+        StateController.LoadState(stateName);
     }
 
     public void VrButtonClicked()

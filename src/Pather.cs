@@ -136,8 +136,8 @@ public class Pather : MonoBehaviour
         }
         else
         {
-            float m = maxPathTravel / dist;
-            Vector3 nextPoint = Vector3.Lerp(pointP, pointT, m);
+            float fraction = maxPathTravel / dist;
+            Vector3 nextPoint = Vector3.Lerp(pointP, pointT, fraction);
             path.Add(nextPoint, GetRandomSize());
         }
     }

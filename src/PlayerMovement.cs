@@ -47,15 +47,15 @@ public class PlayerMovement : MonoBehaviour
 
 		if (GvrViewer.Exists &&
 			GvrViewer.Instance.VRModeEnabled) {
-			float InputTracking = UnityEngine.VR.InputTracking.GetLocalRotation (UnityEngine.VR.VRNode.Head).eulerAngles.z;
+			float headRoll = UnityEngine.VR.InputTracking.GetLocalRotation (UnityEngine.VR.VRNode.Head).eulerAngles.z;
 
 			// Ugly angles to -180,180
-			for (; InputTracking > 180; InputTracking -= 360);
-			for (; InputTracking < -180; InputTracking += 360);
+			for (; headRoll > 180; headRoll -= 360);
+			for (; headRoll < -180; headRoll += 360);
 
 			// Roll is mapped to -180..180, 30 degrees equals full input and the sign is flipped,
 			// so an eulerAngles.z of 345 becomes -15 and adds 0.5.
-			horizontal -= InputTracking / 30f;
+			horizontal -= headRoll / 30f;
 		}
 			
 		horizontal = Mathf.Clamp(horizontal, -1f, 1f);
@@ -66,19 +66,19 @@ public class PlayerMovement : MonoBehaviour
 
 	public void Move( float horizontal )
 	{
-		Vector3 tm = cachedTransform.position;
+		Vector3 position = cachedTransform.position;
 
 		float speed = playerEntity.HorizontalSpeed;
 		// HorizontalSpeed already carries the slow-time and spider web effects, and x is then
 		// clamped to half the level width on each side, e.g. Area.x 10 keeps x within -5 to 5.
-		tm.x += speed * horizontal * Time.deltaTime;	
+		position.x += speed * horizontal * Time.deltaTime;	
 
 		float halfArea = gameLevelManager.Area.x * 0.5f;
-		tm.x = Mathf.Clamp(tm.x, -halfArea, halfArea);
+		position.x = Mathf.Clamp(position.x, -halfArea, halfArea);
 	
 		animatorHorizontal = Mathf.Lerp(animatorHorizontal, horizontal, 0.1f);
 		playerEntity.TargetAnimator.SetFloat("Horizontal", animatorHorizontal);
 
-		cachedTransform.position = tm;
+		cachedTransform.position = position;
 	}
 }

@@ -55,7 +55,7 @@ public class SlowTimeEffect : GamePlayEffect {
 
     protected override void OnStartEffect() {
         AudioManager.PlayAudio(rampInSfx);
-        StartCoroutine(GamePlayEffectUtil.Ramp(1.0f, 0.0f, rampInTime, rampInEase, OnRampUpdate, MaintainBoost));
+        StartCoroutine(GamePlayEffectUtil.Ramp(1.0f, 0.0f, rampInTime, rampInEase, OnRampUpdate, MaintainSlowdown));
     }
 
     private void OnRampUpdate(float lerp) {
@@ -71,7 +71,7 @@ public class SlowTimeEffect : GamePlayEffect {
         StartCoroutine(GamePlayEffectUtil.Ramp(0.0f, 1.0f, rampOutTime, rampOutEase, OnRampUpdate, Finish));
     }
 
-    private void MaintainBoost() {
+    private void MaintainSlowdown() {
         StartCoroutine(Maintain());
     }
 

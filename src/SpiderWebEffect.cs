@@ -97,7 +97,7 @@ public class SpiderWebEffect : GamePlayEffect
     protected override void OnStartEffect()
     {
         StartCoroutine(
-            GamePlayEffectUtil.Ramp(1f, 0f, rampInTime, rampInEase, OnRampUpdate, MaintainBoost));
+            GamePlayEffectUtil.Ramp(1f, 0f, rampInTime, rampInEase, OnRampUpdate, MaintainSlowdown));
     }
 
     private void OnRampUpdate(float lerp)
@@ -113,7 +113,7 @@ public class SpiderWebEffect : GamePlayEffect
         StartCoroutine(GamePlayEffectUtil.Ramp(0f, 1f, rampOutTime, rampOutEase, this.OnRampUpdate, this.Finish));
     }
 
-    private void MaintainBoost()
+    private void MaintainSlowdown()
     {
         StartCoroutine(Maintain());
     }

@@ -35,17 +35,17 @@ public class GondolaSectionComponent : SectionComponent
 
 		float randomDir = Random.value < 0.5f ? 1f : -1f;
 
-		float s = pe.Locked ? 0f : randomDir*speed;
-		float startPosition = targetStartPosition - s*relative;
+		float speedAndDirection = pe.Locked ? 0f : randomDir*speed;
+		float startPosition = targetStartPosition - speedAndDirection*relative;
 
 		int gondolaCount = Random.Range(minGondolaCount, maxGondolaCount+1);
 		for(int i = 0; i < gondolaCount; ++i)
 		{
-			GondolaObstacle go = Singleton<GameObjectPool>.Instance.Load(gondolaPrefab);
-			go.CachedTransform.SetParent(transform, false);
-			go.Setup(targetSpline, s, startPosition - i*gondolaDistance*randomDir);
-			go.Spawned(Section);
-			gondolas.Add(go);
+			GondolaObstacle gondola = Singleton<GameObjectPool>.Instance.Load(gondolaPrefab);
+			gondola.CachedTransform.SetParent(transform, false);
+			gondola.Setup(targetSpline, speedAndDirection, startPosition - i*gondolaDistance*randomDir);
+			gondola.Spawned(Section);
+			gondolas.Add(gondola);
 		}
 
 		if(pe.Locked)

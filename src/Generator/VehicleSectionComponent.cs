@@ -37,9 +37,9 @@ public class VehicleSectionComponent : SectionComponent
 		float zDist = (transform.position.z - pe.CachedTransform.position.z);
 		float relative = zDist / playerSpeed;
 
-		float s = Random.Range(minSpeed, maxSpeed);
+		float speed = Random.Range(minSpeed, maxSpeed);
 		float targetStart = Random.Range(minTargetStartPosition, maxTargetStartPosition);
-		float startPosition = targetStart - s*relative;
+		float startPosition = targetStart - speed*relative;
 		float distanceBetween = Random.Range(minDistanceBetweenVehicles, maxDistanceBetweenVehicles);
 
 		int vehicleCount = Random.Range(minVehicleCount, maxVehicleCount+1);
@@ -47,7 +47,7 @@ public class VehicleSectionComponent : SectionComponent
 		{
 			VehicleObstacle vo = Singleton<GameObjectPool>.Instance.Load(GetPrefab());
 			vo.CachedTransform.SetParent(transform, false);
-			vo.Setup(targetSpline, s, startPosition - i*distanceBetween);
+			vo.Setup(targetSpline, speed, startPosition - i*distanceBetween);
 			vehicles.Add(vo);
 		}
 	}

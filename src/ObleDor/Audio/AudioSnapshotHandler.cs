@@ -89,17 +89,17 @@ namespace ObleDor.Audio
 			UpdateSnapshots(currentWeights);
 		}
 		
-		private void UpdateSnapshots(float[] ws)
+		private void UpdateSnapshots(float[] weights)
 		{
-			mixer.TransitionToSnapshots(snapshots, ws, 0.0f);
+			mixer.TransitionToSnapshots(snapshots, weights, 0.0f);
 		}
 		
-		private int IndexOf(string snapshot)
+		private int IndexOf(string snapshotName)
 		{
 			for(int i = 0; i < snapshots.Length; ++i)
 			{
-				AudioMixerSnapshot ss = snapshots[i];
-				if(ss.name == snapshot)
+				AudioMixerSnapshot snapshot = snapshots[i];
+				if(snapshot.name == snapshotName)
 				{
 					return i;
 				}
