@@ -7,8 +7,7 @@ public class BalloonObstacle : CollisionObstacle {
 
 	private void Update() {
 		if (null != PlayerEntity) {
-			Vector3 position = curveUp.GetPosition(cachedTransform.position, PlayerEntity.CachedTransform.position);
-			cachedTransform.position = position;
+			cachedTransform.position = curveUp.GetPosition(cachedTransform.position, PlayerEntity.CachedTransform.position);
 		}
 	}
 }

@@ -147,8 +147,7 @@ public class ConfirmationPopup : MonoBehaviour
 
         if(messageQueue.Count > 0)
         {
-            MessageSetup setup = messageQueue.Dequeue();
-            Setup(setup);
+            Setup(messageQueue.Dequeue());
         }
 
         else

@@ -120,8 +120,7 @@ public class EndGameMenu : MonoBehaviour
 
         if (nutMod > 1 && currentRunData.nutsCollectedValue > 0)
         {
-            float wt = punchTime * 0.2f;
-            yield return new WaitForSeconds(wt);
+            yield return new WaitForSeconds(punchTime * 0.2f);
             yield return StartCoroutine(SetDisplayedNutValue(totalNutValue, nutDoubleSfx));
             yield return new WaitForSeconds(waitTime);
         }

@@ -347,7 +347,7 @@ public class GameLevelManager : MonoBehaviour
 
     private void InitLevelEvent(Generator.LevelEvent prefab)
     {
-        Generator.LevelEvent levelEvent = GameObject.Instantiate(prefab) as Generator.LevelEvent;
+        Generator.LevelEvent levelEvent = GameObject.Instantiate(prefab);
         levelEvents.Add(levelEvent);
 
         levelEvent.Init(this);

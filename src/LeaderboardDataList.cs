@@ -44,7 +44,7 @@ public class LeaderboardDataList : ScriptableObject {
 			    false == string.IsNullOrEmpty (board.key)) {
 				// The score is widened to long, and the completion callback ignores whether the
 				// report succeeded.
-				Social.ReportScore( (long)amount, board.key, OnReport);
+				Social.ReportScore( amount, board.key, OnReport);
 			}
 		}
     }

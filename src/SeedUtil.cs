@@ -21,8 +21,7 @@ public static class SeedUtil
 
     public static System.Random CreateRandom(string seed)
     {
-        int itr = seed.GetHashCode();
-        return new System.Random(itr);
+        return new System.Random(seed.GetHashCode());
     }
 
     public static float Range(System.Random random, float min, float max)

@@ -10,9 +10,8 @@ public static class SplineUtil
 		if (path == null) {
 			return null;
 		}
-		Vector3[] vector3s = path;
-		Vector3[] _path = new Vector3[vector3s.Length + Offset];
-		Array.Copy(vector3s, 0, _path, 1, vector3s.Length);
+		Vector3[] _path = new Vector3[path.Length + Offset];
+		Array.Copy(path, 0, _path, 1, path.Length);
 		
 		_path[0] = _path[1] + (_path[1] - _path[2]);
 		_path[_path.Length - 1] = _path[_path.Length - 2] + (_path[_path.Length - 2] - _path[_path.Length - 3]);

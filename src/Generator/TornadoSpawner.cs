@@ -41,8 +41,7 @@ public class TornadoSpawner : SectionComponent
 
 	void SetupTornado()
 	{
-		Transform tt = tornado.transform;
-		tt.SetParent(transform, false);
+		tornado.transform.SetParent(transform, false);
 		Vector3 half = area*0.5f;
 		Vector3 pos = new Vector3(Random.Range(-half.x, half.x), Random.Range(-half.y, half.y), Random.Range(-half.z, half.z));
 		tornado.Init(pos);
@@ -80,8 +79,7 @@ public class TornadoSpawner : SectionComponent
 	void OnDrawGizmosSelected()
 	{
 		Gizmos.color = Color.green;
-		Vector3 p = transform.position;
-		Gizmos.DrawWireCube(p, area);
+		Gizmos.DrawWireCube(transform.position, area);
 	}
 }
 }

@@ -355,8 +355,7 @@ namespace ObleDor.Audio
             var t = 0f;
             while (t <= time)
             {
-                var v = Mathf.Lerp(from, to, t / time);
-                audioSource.volume = v;
+                audioSource.volume = Mathf.Lerp(from, to, t / time);
                 yield return null;
                 t += Time.deltaTime;
             }
