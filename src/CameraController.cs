@@ -38,7 +38,7 @@ public class CameraController : MonoBehaviour
         blur.enabled = false;
         cameraAnimator.enabled = false;
 
-        ObleDor.Core.Data.Singleton<GameScene>.Instance.EventManager.AddListener("introFinished", OnIntroFinished);
+        ObleDor.Core.Data.Singleton<GameScene>.Instance.EventManager.AddListener(RunEventList.IntroFinished, OnIntroFinished);
     }
 
     public void Setup(PlayerEntity playerEntity)

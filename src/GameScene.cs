@@ -88,7 +88,7 @@ public class GameScene : Singleton<GameScene>
 
     public void IntroFinished()
     {
-        eventManager.SendEvent("introFinished");
+        eventManager.SendEvent(RunEventList.IntroFinished);
     }
 
     #region  Pause Menu
@@ -96,13 +96,13 @@ public class GameScene : Singleton<GameScene>
     public void PauseGame()
     {
         stateController.LoadState("pause");
-        eventManager.SendEvent("pause");
+        eventManager.SendEvent(RunEventList.Pause);
     }
 
     public void ResumeGame()
     {
         stateController.LoadState("play");
-        eventManager.SendEvent("resume");
+        eventManager.SendEvent(RunEventList.Resume);
     }
 
     // Back to main menu

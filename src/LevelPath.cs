@@ -179,7 +179,7 @@ public class LevelPath : MonoBehaviour
     {
         Gizmos.color = Color.blue;
         var center = this.transform.position;
-        center.z += this.size.y * 0.5f;
+        center.z += HalfSizeZ;
         Gizmos.DrawWireCube(center, new Vector3(this.size.x, 1f, this.size.y));
     }
 }

@@ -18,7 +18,7 @@ public abstract class ObjectiveData {
 [Serializable]
 public abstract class BaseActiveObjectiveData {
 	[SerializeField]
-	protected int objectiveId = -1;
+	protected int objectiveId = GameSettings.InvalidObjective;
 	[SerializeField]
 	protected int points = 0;
 	[SerializeField]

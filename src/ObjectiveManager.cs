@@ -232,7 +232,7 @@ public class ObjectiveManager {
     }
 
     public void PopulateMissions() {
-        if (playerData.activeMissions.Count < 3) {
+        if (playerData.activeMissions.Count < GameSettings.MissionCount) {
             MissionList.Instance.PopulateMissions(playerData.completedMissions, playerData.activeMissions);
         }
     }

@@ -258,7 +258,7 @@ public class Pather : MonoBehaviour
 
         Vector3 nextPoint = prevPoint;
         nextPoint.x += (targetPt.x - prevPoint.x) / path.targetSteps;
-        nextPoint.z += (size.z / sections);
+        nextPoint.z += SectionLength;
 
         path.Add(nextPoint, GetRandomSize());
         

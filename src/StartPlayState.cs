@@ -11,7 +11,7 @@ public class StartPlayState : PlayState
     protected override void OnInit()
     {
         base.OnInit();
-        this.GameScene.EventManager.AddListener("introFinished", OnIntroFinished);
+        this.GameScene.EventManager.AddListener(RunEventList.IntroFinished, OnIntroFinished);
     }
 
     protected override void OnEnter()
