@@ -42,7 +42,7 @@ public static class AssetManager
 		return (null != retObject);
 	}
 	
-	public static bool InstantiateAsset<T>(string resourcePath, out T retObject) where T : UnityEngine.Object
+	public static bool LoadAsset<T>(string resourcePath, out T retObject) where T : UnityEngine.Object
 	{
 		T res = null;
 		try
@@ -71,7 +71,7 @@ public static class AssetManager
 		if (!string.IsNullOrEmpty(url))
 		{
 			Sprite sprite = null;
-			if (InstantiateAsset(url, out sprite))
+			if (LoadAsset(url, out sprite))
 			{
 				retSprite = sprite;
 				return true;

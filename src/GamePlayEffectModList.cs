@@ -36,7 +36,7 @@ public class GamePlayEffectModList : ScriptableObject {
 
     public static void Load() {
         if (null == instance) {
-            AssetManager.InstantiateAsset("gamePlayEffectModList", out instance);
+            AssetManager.LoadAsset("gamePlayEffectModList", out instance);
         }
     }
 

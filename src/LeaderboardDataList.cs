@@ -32,7 +32,7 @@ public class LeaderboardDataList : ScriptableObject {
 	public static void Load()
 	{
 		if( null == instance ) {
-			AssetManager.InstantiateAsset<LeaderboardDataList>( "leaderboardList", out instance ); 
+			AssetManager.LoadAsset<LeaderboardDataList>( "leaderboardList", out instance ); 
 		}
 	}
 
