@@ -163,9 +163,9 @@ public static partial class Scenes
         return Build.Set(Build.Add<T>(go, ("obstacleName", name)), fields);
     }
 
-    static GameObject Item(Component section, string name, float x, float z)
+    static GameObject Item(Component parent, string name, float x, float z)
     {
-        GameObject go = Build.Object(name, section.transform);
+        GameObject go = Build.Object(name, parent.transform);
         go.transform.localPosition = new Vector3(x, 0f, z);
         return go;
     }

@@ -210,9 +210,7 @@ public static partial class Scenes
 
     static StoreMenu.BoostItem Boost(string effect, string title, string description, int cost)
     {
-        StoreMenu.BoostItem boost = new StoreMenu.BoostItem();
-        Build.Set(boost, ("effectName", effect), ("title", title), ("description", description), ("spritePath", "icons/placeholder"), ("cost", cost));
-        return boost;
+        return Build.Set(new StoreMenu.BoostItem(), ("effectName", effect), ("title", title), ("description", description), ("spritePath", "icons/placeholder"), ("cost", cost));
     }
 
     static RandomStatDisplay.StatInfo StatLine(Stat type, string text)

@@ -28,18 +28,18 @@ public abstract class GameTest : IDisposable
         UnityEngine.Random.InitState(0);
         ((IDictionary)typeof(Resources).GetField("registered", Statics).GetValue(null)).Clear();
         ((IDictionary)typeof(CrossPlatformInputManager).GetField("axes", Statics).GetValue(null)).Clear();
-        Static(typeof(Scenes), "themeList", null);
-        Static(typeof(MasterSaveSystem), "instance", null);
-        Static(typeof(PlayerPrefs), "prefs", null);
+        SetStatic(typeof(Scenes), "themeList", null);
+        SetStatic(typeof(MasterSaveSystem), "instance", null);
+        SetStatic(typeof(PlayerPrefs), "prefs", null);
         foreach (string volume in new[] { "masterVolume", "musicVolume", "sfxVolume", "ambientVolume" })
         {
-            Static(typeof(AudioManager), volume, 1f);
+            SetStatic(typeof(AudioManager), volume, 1f);
         }
     }
 
     const BindingFlags Statics = BindingFlags.NonPublic | BindingFlags.Static;
 
-    static void Static(Type type, string field, object value)
+    static void SetStatic(Type type, string field, object value)
     {
         type.GetField(field, Statics).SetValue(null, value);
     }

@@ -1,4 +1,4 @@
-// Jobs 4-10: a run from Play to the end-of-round screen, and the rules of flying, nuts, power-ups, hazards and obstacles.
+// A run from Play to the end-of-round screen, and the rules of flying, nuts, power-ups, hazards and obstacles.
 using System;
 using ObleDor.Audio;
 using UnityEngine;
@@ -14,7 +14,7 @@ public class RunTests : GameTest
 
     static PlayerData PlayerData => GameManager.Instance.PlayerData;
 
-    static string PlayState()
+    static string PlayStateName()
     {
         PlayState state = Array.Find(Object.FindObjectsOfType<PlayState>(), s => s.enabled);
         return state == null ? "none" : state.StateName;
@@ -58,17 +58,17 @@ public class RunTests : GameTest
         Boot();
         Assert.Contains("Loading: Loading...", Run("click Play", "wait 1.5", "show Loading"));
         Run("wait 1.2");
-        Assert.Equal("start", PlayState());
+        Assert.Equal("start", PlayStateName());
         Assert.True(Player.Locked);
         Assert.Contains("Distance: (not on screen)", Run("show Distance"));
         Run("wait 2.5");
-        Assert.Equal("play", PlayState());
+        Assert.Equal("play", PlayStateName());
         Assert.False(Player.Locked);
         Assert.True(RunData.distance > 0);
         Assert.Contains("Distance: " + TextUtil.GetDistanceString(RunData.distance) + "\n", Run("show Distance"));
 
         Run("wait 10", "click Replay", "wait 4.5");
-        Assert.Equal("play", PlayState());
+        Assert.Equal("play", PlayStateName());
         Assert.Equal(1, PlayerData.runs);
         Assert.InRange(RunData.distance, 1, 150);
     }
@@ -249,7 +249,7 @@ public class RunTests : GameTest
         Assert.True(timer.activeSelf);
         Program.Wait(3f);
         Assert.Equal(Player.UnmodifiedSpeed, Player.CurrentSpeed);
-        Assert.Equal("play", PlayState());
+        Assert.Equal("play", PlayStateName());
     }
 
     [Fact]
@@ -275,7 +275,7 @@ public class RunTests : GameTest
         Assert.Null(GameObject.Find("PoisonCloud"));
         Assert.False(GameScene.Instance.GameLevelManager.DisableDistortionControl);
         Assert.Equal(Player.UnmodifiedSpeed, Player.CurrentSpeed);
-        Assert.Equal("play", PlayState());
+        Assert.Equal("play", PlayStateName());
     }
 
     [Fact]
@@ -296,7 +296,7 @@ public class RunTests : GameTest
         Object.Destroy(tree);
         Program.Wait(2f);
         Assert.False(Player.IsInvulnerable);
-        Assert.Equal("play", PlayState());
+        Assert.Equal("play", PlayStateName());
         GameScene.Instance.GivePlayerEffect(EffectNames.CrashHelmet);
         Assert.False(Player.Damage(1, null, null, "Tree"));
         Assert.Equal(1, Player.CurrentHealth);
@@ -304,7 +304,7 @@ public class RunTests : GameTest
 
         MoveOntoPlayer(Place("obstacles/tree"));
         Assert.Equal(0, Player.CurrentHealth);
-        Assert.Equal("end", PlayState());
+        Assert.Equal("end", PlayStateName());
         Assert.Equal(1, PlayerData.GetDeath("Tree").count);
     }
 
@@ -337,7 +337,7 @@ public class RunTests : GameTest
 
         Program.Wait(2f);
         MoveOntoPlayer(Place("enemies/tornado"));
-        Assert.Equal("end", PlayState());
+        Assert.Equal("end", PlayStateName());
         Assert.Equal(1, PlayerData.GetDeath("Tornado").count);
     }
 
@@ -373,7 +373,7 @@ public class RunTests : GameTest
         StartRun();
         Run("click Pause", "wait 2");
         int distance = RunData.distance;
-        Assert.Equal("pause", PlayState());
+        Assert.Equal("pause", PlayStateName());
         Assert.Equal(0f, Time.timeScale);
         Run("wait 2");
         Assert.Equal(distance, RunData.distance);
@@ -381,14 +381,14 @@ public class RunTests : GameTest
         Run("click Settings", "slider Music 0.3", "click Back");
         Assert.Equal(0.3f, AudioManager.GetVolume(AudioType.Music), 3);
         Run("click Resume", "wait 0.5");
-        Assert.Equal("play", PlayState());
+        Assert.Equal("play", PlayStateName());
         Assert.True(RunData.distance > distance);
         Run("click Pause", "key Escape", "wait 0.5");
-        Assert.Equal("play", PlayState());
+        Assert.Equal("play", PlayStateName());
         Run("key P", "wait 0.5");
-        Assert.Equal("pause", PlayState());
+        Assert.Equal("pause", PlayStateName());
         Run("key P", "wait 0.5");
-        Assert.Equal("play", PlayState());
+        Assert.Equal("play", PlayStateName());
 
         string output = Run("click Pause", "click Quit", "wait 8", "show Distance");
         Assert.DoesNotContain("runFinished", output);
