@@ -37,11 +37,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return gameObject.GetComponents<T>();
@@ -143,14 +138,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine)
         {
             routine?.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in Routines.Where(c => c.Runs(routine)).ToArray())
-            {
-                coroutine.Stop();
-            }
         }
 
         public void StopCoroutine(string methodName)

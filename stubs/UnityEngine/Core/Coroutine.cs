@@ -60,7 +60,6 @@ namespace UnityEngine
     {
         readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        readonly IEnumerator routine;
         object waitingOn;
         float resumeAt;
         int yieldedFrame;
@@ -70,15 +69,9 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
             stack.Push(routine);
             string typeName = routine.GetType().Name;
             MethodName = typeName.StartsWith("<") ? typeName.Substring(1, typeName.IndexOf('>') - 1) : typeName;
-        }
-
-        internal bool Runs(IEnumerator enumerator)
-        {
-            return routine == enumerator;
         }
 
         internal void Stop()

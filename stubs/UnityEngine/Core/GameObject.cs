@@ -15,10 +15,6 @@ namespace UnityEngine
         bool activeSelfValue = true;
         Transform transformValue;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, new Type[0])
         {
         }

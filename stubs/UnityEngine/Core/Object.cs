@@ -98,24 +98,9 @@ namespace UnityEngine
             return Cloner.Instantiate(original, null, null, null, false);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, null, null, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, null, null, instantiateInWorldSpace);
-        }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Cloner.Instantiate(original, null, position, rotation, true);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, position, rotation, true);
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -123,19 +108,9 @@ namespace UnityEngine
             return (T)Instantiate((Object)original);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
         }
 
         public static T FindObjectOfType<T>() where T : Object

@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Transform and RectTransform: local position, rotation and scale under a parent.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> Children = new List<Transform>();
         Transform parentValue;
@@ -23,11 +22,6 @@ namespace UnityEngine
         public Transform root
         {
             get { return parentValue == null ? this : parentValue.root; }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return Children.ToList().GetEnumerator();
         }
 
         public Transform Find(string path)
@@ -85,15 +79,6 @@ namespace UnityEngine
             return parentValue == null ? 0 : parentValue.Children.IndexOf(this);
         }
 
-        public void SetSiblingIndex(int index)
-        {
-            if (parentValue != null)
-            {
-                parentValue.Children.Remove(this);
-                parentValue.Children.Insert(Mathf.Clamp(index, 0, parentValue.Children.Count), this);
-            }
-        }
-
         public Vector3 position
         {
             get { return parentValue == null ? localPosition : parentValue.TransformPoint(localPosition); }
@@ -111,21 +96,10 @@ namespace UnityEngine
             get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
             set { rotation = Quaternion.LookRotation(value); }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
         }
 
         public Matrix4x4 localToWorldMatrix
@@ -178,11 +152,6 @@ namespace UnityEngine
         {
             Quaternion turn = Quaternion.AngleAxis(angle, relativeTo == Space.Self ? TransformDirection(axis) : axis);
             rotation = turn * rotation;
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
         }
 
         public void LookAt(Vector3 worldPosition)
