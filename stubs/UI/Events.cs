@@ -16,10 +16,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { Calls.Add(call); }
 
-        public void RemoveListener(UnityAction call) { Calls.Remove(call); }
-
-        public void RemoveAllListeners() { Calls.Clear(); }
-
         public void Invoke()
         {
             foreach (UnityAction call in Calls.ToArray())
@@ -37,10 +33,6 @@ namespace UnityEngine.Events
         private List<UnityAction<T0>> Calls { get { return calls ??= new List<UnityAction<T0>>(); } }
 
         public void AddListener(UnityAction<T0> call) { Calls.Add(call); }
-
-        public void RemoveListener(UnityAction<T0> call) { Calls.Remove(call); }
-
-        public void RemoveAllListeners() { Calls.Clear(); }
 
         public void Invoke(T0 arg0)
         {

@@ -16,18 +16,12 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        readonly string stateName;
-
-        internal AnimatorStateInfo(string stateName, float length, float normalizedTime)
+        internal AnimatorStateInfo(float normalizedTime)
         {
-            this.stateName = stateName;
-            this.length = length;
             this.normalizedTime = normalizedTime;
         }
 
-        public float length { get; }
         public float normalizedTime { get; }
-
     }
 
     public class Animator : Behaviour, IFrameTick
@@ -43,7 +37,6 @@ namespace UnityEngine
         [NonSerialized]
         float time, nextTime;
 
-        public float speed { get; set; } = 1f;
         public AnimatorUpdateMode updateMode { get; set; }
 
         public RuntimeAnimatorController runtimeAnimatorController
@@ -128,7 +121,7 @@ namespace UnityEngine
             }
             if (next == null)
             {
-                time += current.length > 0f ? deltaTime * speed / current.length : 1f;
+                time += current.length > 0f ? deltaTime / current.length : 1f;
                 RuntimeAnimatorController.Transition ready = controller.transitions.FirstOrDefault(Ready);
                 if (ready != null)
                 {
@@ -167,7 +160,7 @@ namespace UnityEngine
             {
                 instances[state] = behaviours = state.behaviours.Select(b => Object.Instantiate(b)).ToArray();
             }
-            AnimatorStateInfo info = new AnimatorStateInfo(state.name, state.length, time);
+            AnimatorStateInfo info = new AnimatorStateInfo(time);
             foreach (StateMachineBehaviour behaviour in behaviours)
             {
                 call(behaviour, info);

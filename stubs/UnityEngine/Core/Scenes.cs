@@ -15,11 +15,6 @@ namespace UnityEngine.SceneManagement
     {
         internal int handle;
 
-        public string name
-        {
-            get { return SceneManager.Names.TryGetValue(handle, out string name) ? name : null; }
-        }
-
         public bool isLoaded
         {
             get { return SceneManager.Loaded.Contains(handle); }

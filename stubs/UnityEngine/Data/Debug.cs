@@ -35,11 +35,6 @@ namespace UnityEngine
             Write("Error: ", message);
         }
 
-        public static void LogException(Exception exception)
-        {
-            Write("Exception: ", exception);
-        }
-
         public static void LogException(Exception exception, Object context)
         {
             Write("Exception: ", exception);

@@ -11,7 +11,6 @@ namespace UnityEngine
 
         public Vector3 center { get; set; }
         public Vector3 extents { get; set; }
-        public Vector3 size { get { return extents * 2f; } }
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
 

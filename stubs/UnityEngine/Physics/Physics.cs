@@ -51,11 +51,6 @@ namespace UnityEngine
         {
             get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; }
         }
-
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
     }
 
     public class Physics
