@@ -26,7 +26,7 @@ public abstract class BaseActiveObjectiveData {
 
 	public int ObjectiveId { get { return objectiveId; } }
 	public int Points { get { return points; } }
-	public float Progress { get { return isFinished ? 1f : points / Mathf.Max((float)NeededPoints, 0.001f); } }
+	public float Progress { get { return isFinished ? 1f : points / Mathf.Max(NeededPoints, 0.001f); } }
 	public bool IsFinished { get { return isFinished; } }
 	public abstract ObjectiveType ObjectiveType { get; }
 	public abstract int NeededPoints { get; }
