@@ -13,7 +13,7 @@ namespace UnityEngine
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly Type[] engineBases = { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(GameObject) };
 
-        internal static Object Instantiate(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldStays)
+        internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null)
             {
@@ -35,15 +35,10 @@ namespace UnityEngine
             {
                 CopyFields(pair.source, pair.copy, map);
             }
-            Transform t = rootCopy.transform;
-            if (parent != null)
-            {
-                t.SetParent(parent, worldStays);
-            }
             if (position.HasValue)
             {
-                t.position = position.Value;
-                t.rotation = rotation.Value;
+                rootCopy.transform.position = position.Value;
+                rootCopy.transform.rotation = rotation.Value;
             }
             if (Lifecycle.Deferred != null)
             {

@@ -95,12 +95,12 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            return Cloner.Instantiate(original, null, null, null, false);
+            return Cloner.Instantiate(original, null, null);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return Cloner.Instantiate(original, null, position, rotation, true);
+            return Cloner.Instantiate(original, position, rotation);
         }
 
         public static T Instantiate<T>(T original) where T : Object
